@@ -1,0 +1,9 @@
+namespace RentaZo.DocConverters.XML
+{
+    public enum AttributeNontranslatebleTypeForTag
+    {
+        None,
+        NonTransIfSpecified,
+        NonTransIfNotSpecified,
+    }
+}

@@ -1,0 +1,10 @@
+namespace RentaZo.DocConverters.XML
+{
+    public enum AttributeTranslatabilityType
+    {
+        yes,
+        no,
+        TranslatableIfAttNameValuePresent,
+        TranslatableIfAttNameValueNotPresent
+    }
+}

@@ -1,0 +1,4 @@
+namespace RentaZo.DocConverters.XML
+{
+    public delegate void SimpleEventHandler();
+}

@@ -1,0 +1,10 @@
+namespace RentaZo.DocConverters.XML
+{
+    public enum WSHandlingType
+    {
+        Inherit,
+        Preserve,
+        Normalize
+    }
+
+}

@@ -4,7 +4,6 @@ using System.Text;
 using RentaZo.Common;
 using System.Xml;
 using System.IO;
-using RentaZo.Common.ExtensionMethods;
 
 namespace RentaZo.DocConverters.XML
 {

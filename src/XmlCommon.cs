@@ -405,7 +405,7 @@ namespace RentaZo.DocConverters.XML
                                 // stack and records nothing for its own name.
                                 if (elementStack.Count > 0)
                                 {
-                                    retval.AddEndOccurence(tag.Name, xmlReader.Line);
+                                    xmltagcur = retval.AddEndOccurence(tag.Name, xmlReader.Line);
                                     elementStack.RemoveAt(elementStack.Count - 1);
                                 }
                                 break;

@@ -132,7 +132,7 @@ namespace RentaZo.DocConverters.XML
     }
 
     #endregion properties
-    public void AddAttributes(string[] attributenames)
+    public void AddAttributes(params string[] attributenames)
 	  { // so attributes are added but not removed
 	    for (int i=0; i<attributenames.Length; i++)
 	      {
@@ -346,8 +346,8 @@ namespace RentaZo.DocConverters.XML
 	  {
 	    if (this.breakSegmentAfterTag==SegmentBreakType.none) return false;
 	    if (this.breakSegmentAfterTag == SegmentBreakType.BreakAfterAnyTag) return true;
-	    if (this.breakSegmentAfterTag == SegmentBreakType.BreakAfterCloseTag && tag.Type!=ITagType.Open) return true;
-	    if (this.breakSegmentAfterTag == SegmentBreakType.BreakAfterOpenTag && tag.Type != ITagType.Close) return true;
+	    if (this.breakSegmentAfterTag == SegmentBreakType.BreakAfterCloseTag && tag.Type!=ITagType.OpenTag) return true;
+	    if (this.breakSegmentAfterTag == SegmentBreakType.BreakAfterOpenTag && tag.Type != ITagType.CloseTag) return true;
 	    return false;
 	  }
 

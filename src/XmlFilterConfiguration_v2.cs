@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using RentaZo.DocConverters.XML.EntityGroupes;
 
 using RentaZo.Common;
-using RentaZo.Common.DocConverter;
 using RentaZo.DocConverterFramework;
 using RentaZo.Common.Application;
 

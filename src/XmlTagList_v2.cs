@@ -34,9 +34,10 @@ namespace RentaZo.DocConverters.XML
 	    return newt;
 	  }
 
-    public void AddEndOccurence(string name, int line)
+    public XmlTag_v2 AddEndOccurence(string name, int line)
 	  {
-	    foreach(XmlTag_v2 t in tags) if (t.Name==name) { t.AddEndOccurence(line);break;}
+	    foreach(XmlTag_v2 t in tags) if (t.Name==name) { t.AddEndOccurence(line);return t;}
+	    return null;
 	  }
 
     public IEnumerator GetEnumerator() {return tags.GetEnumerator();}

@@ -1,0 +1,86 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using RentaZo.Common.Application;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace RentaZo.DocConverters.XML.Tests
+{
+    /// <summary>
+    /// Gives each test a temporary ConfigsPath and folder for its files, and removes both.
+    /// </summary>
+    public abstract class TempFolderTest : IDisposable
+    {
+        protected readonly string Folder = Path.Combine(Path.GetTempPath(), "xmlfilter-tests-" + Guid.NewGuid().ToString("N"));
+
+        protected TempFolderTest()
+        {
+            Directory.CreateDirectory(Folder);
+            AppPreferences.Instance.ConfigsPath = Path.Combine(Folder, "configs");
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(Folder, true);
+        }
+
+        protected string WriteFile(string name, string text)
+        {
+            string path = Path.Combine(Folder, name);
+            File.WriteAllText(path, text);
+            return path;
+        }
+
+        /// <summary>
+        /// A stored format named name, made by the given setup.
+        /// </summary>
+        protected XmlFilterConfiguration_v2 StoreFormat(string name, Action<XmlFilterConfiguration_v2> setup)
+        {
+            XmlFilterConfiguration_v2 config = new XmlFilterConfiguration_v2(name);
+            setup(config);
+            config.Save();
+            return config;
+        }
+    }
+
+    static class UI
+    {
+        public static T Get<T>(object owner, string field)
+        {
+            return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        /// <summary>
+        /// Calls the private event handler of a form or control, as its control would.
+        /// </summary>
+        public static void Raise(object owner, string handler)
+        {
+            owner.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, new object[] { null, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Runs act on the next form of type T once it is shown, from inside its modal loop.
+        /// </summary>
+        public static void WhenShown<T>(Action<T> act) where T : Form
+        {
+            Timer timer = new Timer();
+            timer.Interval = 50;
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    if (form is T && form.Visible)
+                    {
+                        timer.Dispose();
+                        act((T)form);
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+        }
+    }
+}

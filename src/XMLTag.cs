@@ -313,6 +313,7 @@ namespace RentaZo.DocConverters.XML
                     // The base stream is set back to position 0 before each occurrence is located
                     // by counting lines.
                     sr.BaseStream.Position = 0;
+                    sr.DiscardBufferedData();
                     int begstr = ((int[,])sourceoccurences[k])[i, 0];
                     int endstr = ((int[,])sourceoccurences[k])[i, 1];
 

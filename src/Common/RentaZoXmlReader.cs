@@ -45,16 +45,23 @@ namespace RentaZo.Common
         /// </summary>
         /// <param name="detectEncodingFromByteOrderMarks">When true, a file whose declaration names
         /// no encoding gets the encoding of its byte order mark, if it has one.</param>
-        /// <returns>The encoding's name, or null.</returns>
+        /// <returns>The encoding's name, or null (also when the file cannot be read).</returns>
         public static string DetermineEncoding(string filename, bool detectEncodingFromByteOrderMarks)
         {
             string head;
             Encoding found;
-            using (StreamReader sr = new StreamReader(filename, Encoding.ASCII, true))
+            try
             {
-                char[] buffer = new char[1024];
-                head = new string(buffer, 0, sr.ReadBlock(buffer, 0, buffer.Length));
-                found = sr.CurrentEncoding;
+                using (StreamReader sr = new StreamReader(filename, Encoding.ASCII, true))
+                {
+                    char[] buffer = new char[1024];
+                    head = new string(buffer, 0, sr.ReadBlock(buffer, 0, buffer.Length));
+                    found = sr.CurrentEncoding;
+                }
+            }
+            catch (IOException)
+            {
+                return null;
             }
 
             Match m = Regex.Match(head, "^\\s*<\\?xml\\s[^>]*?encoding\\s*=\\s*[\"']([^\"']+)[\"']");

@@ -15,7 +15,7 @@ namespace RentaZo.DocConverters.XML.EntityGroupes {
         public static int getEntity(string name) {
             for (int i = 0; i < names.Length; i++)
                 if (names[i] == name)
-                    return short.Parse(values[i], System.Globalization.NumberStyles.HexNumber);
+                    return int.Parse(values[i], System.Globalization.NumberStyles.HexNumber);
             return -1;
         }
 

@@ -1,7 +1,7 @@
 /*
  * Maps negated-relation entity names to character codes and back. Codes are stored as hex strings
  * aligned by index with names. Names are matched case-sensitively and codes are compared as
- * Conversion.Hex text. A miss gives -1 or null.
+ * Conversion.Hex text, without the leading zeros of the stored entry. A miss gives -1 or null.
  */
 using Microsoft.VisualBasic ;
 
@@ -25,7 +25,7 @@ namespace RentaZo.DocConverters.XML.EntityGroupes {
         public static string getEntity(int Value) {
             string charValue = Microsoft.VisualBasic.Conversion.Hex(Value);
             for (int i = 0; i < values.Length; i++)
-                if (values[i] == charValue)
+                if (values[i].TrimStart('0') == charValue)
                     return names[i];
             return null;
         }

@@ -13,14 +13,14 @@ namespace RentaZo.DocConverters.XML.EntityGroupes {
         public static int getEntity(string name) {
             for (int i = 0; i < names.Length; i++)
                 if (names[i] == name)
-                    return short.Parse(values[i], System.Globalization.NumberStyles.HexNumber);
+                    return int.Parse(values[i], System.Globalization.NumberStyles.HexNumber);
             return -1;
         }
 
         public static string getEntity(int Value) {
             string charValue = Microsoft.VisualBasic.Conversion.Hex(Value);
             for (int i = 0; i < values.Length; i++)
-                if (values[i] == charValue)
+                if (values[i].TrimStart('0') == charValue)
                     return names[i];
             return null;
         }

@@ -1,7 +1,8 @@
 /*
  * Maps relation entity names to character codes and back. Codes are stored as hex strings in an
  * array aligned by index with names. The name lookup parses the matched entry. The code lookup
- * compares Conversion.Hex text exactly and returns the first match. A miss gives -1 or null.
+ * compares Conversion.Hex text with the entry less its leading zeros and returns the first match.
+ * A miss gives -1 or null.
  */
 using Microsoft.VisualBasic ;
 
@@ -25,7 +26,7 @@ namespace RentaZo.DocConverters.XML.EntityGroupes {
         public static string getEntity(int Value) {
             string charValue = Microsoft.VisualBasic.Conversion.Hex(Value);
             for (int i = 0; i < values.Length; i++)
-                if (values[i] == charValue)
+                if (values[i].TrimStart('0') == charValue)
                     return names[i];
             return null;
         }

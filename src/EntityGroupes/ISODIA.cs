@@ -28,7 +28,7 @@ namespace RentaZo.DocConverters.XML.EntityGroupes
 
             string _new = Conversion.Hex(Value);
             for (int i = 0; i < values.Length; i++)
-                if (values[i] == _new)
+                if (values[i].TrimStart('0') == _new)
                     return names[i];
             return null;
         }

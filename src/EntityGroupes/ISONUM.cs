@@ -23,7 +23,7 @@ namespace RentaZo.DocConverters.XML.EntityGroupes
             string str = Conversion.Hex(Value);
             for (int i = 0; i < values.Length; i++)
             {
-                if (values[i] == str)
+                if (values[i].TrimStart('0') == str)
                 {
                     return names[i];
                 }

@@ -19,6 +19,7 @@ namespace RentaZo.DocConverters.XML
         private long maxProgress;
         private long currentProgress;
         private int reportedPercent = -1;
+        private volatile bool cancelling;
 
         public TaglistUpdateProcessForm(BackgroundWorker worker)
         {
@@ -55,7 +56,7 @@ namespace RentaZo.DocConverters.XML
 
         public bool IsCancelling
         {
-            get { return worker.CancellationPending; }
+            get { return cancelling; }
         }
 
         /// <returns>OK when the work has finished, Cancel when the user has cancelled it.</returns>
@@ -92,7 +93,7 @@ namespace RentaZo.DocConverters.XML
         private void btnCancel_Click(object sender, EventArgs e)
         {
             btnCancel.Enabled = false;
-            worker.CancelAsync();
+            cancelling = true;
         }
 
         #region Windows Form Designer generated code

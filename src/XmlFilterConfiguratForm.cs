@@ -115,6 +115,7 @@ namespace RentaZo.DocConverters.XML
             this.Controls.Add(this.brnCancel);
             this.Controls.Add(this.xmlConfigControl);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+            this.KeyPreview = true;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "XmlFilterConfiguratForm";

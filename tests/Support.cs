@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using RentaZo.Common.Application;
 using Xunit;
@@ -25,6 +26,7 @@ namespace RentaZo.DocConverters.XML.Tests
         public void Dispose()
         {
             Directory.Delete(Folder, true);
+            UI.ThrowIfFailed();
         }
 
         protected string WriteFile(string name, string text)
@@ -48,17 +50,50 @@ namespace RentaZo.DocConverters.XML.Tests
 
     static class UI
     {
+        // the first error of a handler run inside a modal loop, thrown again outside it
+        static Exception error;
+
         public static T Get<T>(object owner, string field)
         {
             return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         }
 
+        public static void ThrowIfFailed()
+        {
+            Exception e = error;
+            error = null;
+            if (e != null)
+                ExceptionDispatchInfo.Capture(e).Throw();
+        }
+
+        static void Run(Form form, Action act)
+        {
+            try
+            {
+                act();
+            }
+            catch (Exception e)
+            {
+                if (error == null)
+                    error = e;
+                form.Close();
+            }
+        }
+
         /// <summary>
         /// Calls the private event handler of a form or control, as its control would.
         /// </summary>
-        public static void Raise(object owner, string handler)
+        public static void Raise(object owner, string handler, EventArgs args = null)
         {
-            owner.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, new object[] { null, EventArgs.Empty });
+            try
+            {
+                owner.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, new object[] { null, args ?? EventArgs.Empty });
+            }
+            catch (TargetInvocationException e)
+            {
+                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+            }
+            ThrowIfFailed();
         }
 
         /// <summary>
@@ -75,12 +110,28 @@ namespace RentaZo.DocConverters.XML.Tests
                     if (form is T && form.Visible)
                     {
                         timer.Dispose();
-                        act((T)form);
+                        Run(form, () => act((T)form));
                         return;
                     }
                 }
             };
             timer.Start();
+        }
+
+        /// <summary>
+        /// Shows the form, runs act while it is shown, and closes it unless act has.
+        /// </summary>
+        public static DialogResult Show<T>(T form, Action act) where T : Form
+        {
+            WhenShown<T>(f =>
+            {
+                act();
+                if (f.DialogResult == DialogResult.None)
+                    f.Close();
+            });
+            DialogResult result = form.ShowDialog();
+            ThrowIfFailed();
+            return result;
         }
     }
 }

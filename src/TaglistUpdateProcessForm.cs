@@ -2,7 +2,7 @@
  * The progress dialog of the sample file scans. ShowDialogWithBackGroundProcess starts the
  * background worker with this form as its argument and shows the form until the worker has
  * finished. The scan reports its progress through CurrentProgress and stops once IsCancelling is
- * true, which the Cancel button sets.
+ * true, which the Cancel button (or closing the dialog) sets.
  */
 using System;
 using System.ComponentModel;
@@ -90,6 +90,16 @@ namespace RentaZo.DocConverters.XML
             this.DialogResult = IsCancelling ? DialogResult.Cancel : DialogResult.OK;
         }
 
+        // Closing the dialog while the work runs cancels the work; the dialog closes when it stops.
+        private void TaglistUpdateProcessForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (worker.IsBusy)
+            {
+                e.Cancel = true;
+                btnCancel_Click(sender, e);
+            }
+        }
+
         private void btnCancel_Click(object sender, EventArgs e)
         {
             btnCancel.Enabled = false;
@@ -139,16 +149,18 @@ namespace RentaZo.DocConverters.XML
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.btnCancel;
             this.ClientSize = new System.Drawing.Size(360, 98);
-            this.ControlBox = false;
             this.Controls.Add(this.btnCancel);
             this.Controls.Add(this.progressBar);
             this.Controls.Add(this.lblInfo);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
             this.Name = "TaglistUpdateProcessForm";
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Reading sample files";
             this.Shown += new System.EventHandler(this.TaglistUpdateProcessForm_Shown);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.TaglistUpdateProcessForm_FormClosing);
             this.ResumeLayout(false);
 
         }

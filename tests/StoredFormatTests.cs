@@ -16,7 +16,7 @@ namespace RentaZo.DocConverters.XML.Tests
 
         static XMLFilterConfiguration Legacy(string name)
         {
-            XMLFilterConfiguration legacy = new XMLFilterConfiguration(name, "book.dtd");
+            XMLFilterConfiguration legacy = new XMLFilterConfiguration(name, name + ".dtd");
             legacy.SupportsXmlCommands = false;
             legacy.SupportsBasicFormating = true;
             XMLTag b = new XMLTag("b");
@@ -182,13 +182,13 @@ namespace RentaZo.DocConverters.XML.Tests
                 XMLFilterConfiguration read = XMLFilterConfiguration.getDeserialized(name + ".mxbf");
                 Assert.True(read.SupportsBasicFormating);
                 Assert.False(read.SupportsXmlCommands);
-                Assert.Equal("book.dtd", read.getDtdPath());
+                Assert.Equal(name + ".dtd", read.getDtdPath());
                 Assert.True(read.getHandledTagList().getTag("b").getPlaceholder());
                 Assert.Equal(read.getName(), XMLFilterConfiguration.getDeserializedFromPath(LegacyFolder + @"\" + name + ".mxbf").getName());
 
                 ArrayList rows = XMLFilterConfiguration.getFilterConfigurationsList();
-                Assert.Contains(rows.ToArray(), r => ((string[])r)[0] == name && ((string[])r)[1] == "book.dtd");
-                Assert.Contains("book.dtd", XMLFilterConfiguration.getUsedDtds().ToArray());
+                Assert.Contains(rows.ToArray(), r => ((string[])r)[0] == name && ((string[])r)[1] == name + ".dtd");
+                Assert.Contains(name + ".dtd", XMLFilterConfiguration.getUsedDtds().ToArray());
 
                 // an .mxf whose DTD a stored legacy format already uses comes without it
                 string mxf = Path.Combine(Folder, name + ".mxf");
@@ -201,7 +201,7 @@ namespace RentaZo.DocConverters.XML.Tests
 
                 XMLFilterConfiguration.deleteConfiguration(name);
                 Assert.False(File.Exists(LegacyFolder + @"\" + name + ".mxbf"));
-                Assert.Equal("book.dtd", XMLFilterConfiguration.getDeserializedXml(mxf).getDtdPath());
+                Assert.Equal(name + ".dtd", XMLFilterConfiguration.getDeserializedXml(mxf).getDtdPath());
                 Assert.Null(XMLFilterConfiguration.getDeserializedXml(WriteFile("x.mxf", "not xml")));
             }
             finally

@@ -94,11 +94,8 @@ namespace RentaZo.DocConverters.XML.Tests
         {
             string latin = Path.Combine(Folder, "latin.xml");
             File.WriteAllText(latin, Sample, Encoding.GetEncoding(28591));
-            Assert.Equal("ISO-8859-1", RentaZoXmlReader.DetermineEncoding(latin, false));
-            Assert.Null(RentaZoXmlReader.DetermineEncoding(WriteFile("plain.xml", "<doc encoding='x'/>"), false));
-
             XmlFilterConfiguration_v2 config = new XmlFilterConfiguration_v2("s");
-            config.AddSampleFile(new[] { latin, WriteFile("plain.xml", "<doc/>") });
+            config.AddSampleFile(new[] { latin, WriteFile("plain.xml", "<doc encoding='x'/>") });
             Assert.Equal(28591, config.GetStoredEncodingForFile(latin));
             Assert.Equal(65001, config.GetStoredEncodingForFile(Path.Combine(Folder, "plain.xml")));
         }

@@ -1,6 +1,7 @@
 /*
- * The HTML 4 Latin-1 entity set, nbsp (160) to yuml (255), in code order. Maps entity names to decimal character codes and back using two
- * parallel arrays, where names[i] pairs with values[i]. A miss gives -1 for a name or null for a code.
+ * The HTML 4 Latin-1 entity set, nbsp (160) to yuml (255), in code order. Maps entity names to
+ * decimal character codes and back using two parallel arrays, where names[i] pairs with values[i].
+ * A miss gives -1 for a name or null for a code.
  */
 using System;
 

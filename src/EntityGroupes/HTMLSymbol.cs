@@ -1,7 +1,7 @@
 /*
- * The HTML 4 symbol entity set: fnof, the Greek letters, and the mathematical,
- * arrow and other symbols, in code order. Maps entity names to decimal character codes and back using two
- * parallel arrays, where names[i] pairs with values[i]. A miss gives -1 for a name or null for a code.
+ * The HTML 4 symbol entity set: fnof, the Greek letters, and the mathematical, arrow and other
+ * symbols, in code order. Maps entity names to decimal character codes and back using two parallel
+ * arrays, where names[i] pairs with values[i]. A miss gives -1 for a name or null for a code.
  */
 using System;
 

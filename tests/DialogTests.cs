@@ -36,11 +36,6 @@ namespace RentaZo.DocConverters.XML.Tests
             return UI.Get<XMLConfiguratorControl_v2>(form, "xmlConfigControl");
         }
 
-        static T C<T>(object owner, string name)
-        {
-            return UI.Get<T>(owner, name);
-        }
-
         static string[] Column(ListView list, int column)
         {
             List<string> texts = new List<string>();
@@ -76,16 +71,16 @@ namespace RentaZo.DocConverters.XML.Tests
         {
             StoreFormat("docbook", c => c.DtdName = "docbook");
             CreateNewFormatDialod dialog = new CreateNewFormatDialod();
-            TextBox name = C<TextBox>(dialog, "tbFormatName");
-            Button ok = C<Button>(dialog, "btnOk");
-            ListView formats = C<ListView>(dialog, "listFormats");
+            TextBox name = UI.Get<TextBox>(dialog, "tbFormatName");
+            Button ok = UI.Get<Button>(dialog, "btnOk");
+            ListView formats = UI.Get<ListView>(dialog, "listFormats");
             Assert.Equal(new[] { "docbook" }, Column(formats, 0));
             Assert.Equal(new[] { "docbook" }, Column(formats, 1));
 
             UI.WhenShown<XmlFilterConfiguratForm>(f =>
             {
                 Assert.Equal("XML format: manual", f.Text);
-                C<Button>(f, "btnOk").PerformClick();
+                UI.Get<Button>(f, "btnOk").PerformClick();
             });
             UI.Show(dialog, () =>
             {
@@ -94,7 +89,7 @@ namespace RentaZo.DocConverters.XML.Tests
                 Assert.False(ok.Enabled);
                 name.Text = "manual";
                 Assert.True(ok.Enabled);
-                C<RadioButton>(dialog, "rbCopy").Checked = true;
+                UI.Get<RadioButton>(dialog, "rbCopy").Checked = true;
                 Assert.False(ok.Enabled);
                 formats.Items[0].Selected = true;
                 Assert.True(ok.Enabled);
@@ -110,23 +105,23 @@ namespace RentaZo.DocConverters.XML.Tests
             StoreFormat("book", c => c.DtdName = "book");
             XmlFilterConfiguratForm form = new XmlFilterConfiguratForm("book");
             XMLConfiguratorControl_v2 control = ControlOf(form);
-            Assert.Equal("book", C<TextBox>(control, "txtDtdAssoc").Text);
+            Assert.Equal("book", UI.Get<TextBox>(control, "txtDtdAssoc").Text);
             Assert.False(control.Dirty);
 
-            C<TextBox>(control, "txtDtdAssoc").Text = "book2";
+            UI.Get<TextBox>(control, "txtDtdAssoc").Text = "book2";
             Assert.True(control.Dirty);
-            XmlFilterConfiguration_v2 config = C<XmlFilterConfiguration_v2>(control, "config");
+            XmlFilterConfiguration_v2 config = UI.Get<XmlFilterConfiguration_v2>(control, "config");
             config.AddHandledEntity("one", EntityRepresentationType.Character, 8364);
             config.AddHandledEntity("two", EntityRepresentationType.Character, 8364);
 
             string[] shown = null;
             UI.WhenShown<InconsistentEntitiesAnounceForm>(a =>
             {
-                ListViewItem row = C<ListView>(a, "lvEntities").Items[0];
+                ListViewItem row = UI.Get<ListView>(a, "lvEntities").Items[0];
                 shown = new[] { row.SubItems[0].Text, row.SubItems[1].Text, row.SubItems[2].Text };
                 a.Close();
             });
-            Assert.Equal(DialogResult.OK, UI.Show(form, () => C<Button>(form, "btnOk").PerformClick()));
+            Assert.Equal(DialogResult.OK, UI.Show(form, () => UI.Get<Button>(form, "btnOk").PerformClick()));
 
             Assert.Equal(new[] { "\u20ac", "8364", "&one; &two; " }, shown);
             Assert.Equal("book2", Stored("book").DtdName);
@@ -150,21 +145,21 @@ namespace RentaZo.DocConverters.XML.Tests
         {
             XmlFilterConfiguratForm form = new XmlFilterConfiguratForm("book");
             XMLConfiguratorControl_v2 control = ControlOf(form);
-            XmlFilterConfiguration_v2 config = C<XmlFilterConfiguration_v2>(control, "config");
+            XmlFilterConfiguration_v2 config = UI.Get<XmlFilterConfiguration_v2>(control, "config");
             string latin = Path.Combine(Folder, "latin.xml");
             File.WriteAllText(latin, "<p>caf\u00e9</p>", Encoding.GetEncoding(28591));
             string other = WriteFile("other.xml", "<q/>");
 
             config.AddSampleFile(new[] { other, latin });
-            ListBox files = C<ListBox>(control, "listFiles");
-            ComboBox previewed = C<ComboBox>(control, "comboPreviewdFile");
-            TextBox preview = C<TextBox>(control, "textPreview");
+            ListBox files = UI.Get<ListBox>(control, "listFiles");
+            ComboBox previewed = UI.Get<ComboBox>(control, "comboPreviewdFile");
+            TextBox preview = UI.Get<TextBox>(control, "textPreview");
             Assert.Equal(2, files.Items.Count);
             Assert.Equal(latin, previewed.Text);
             Assert.Equal("<p>caf\ufffd</p>\r\n", preview.Text);
 
-            ListBox encodings = C<ListBox>(control, "listEncodings");
-            encodings.SelectedIndex = C<List<string>>(control, "codePageKeys").IndexOf("28591");
+            ListBox encodings = UI.Get<ListBox>(control, "listEncodings");
+            encodings.SelectedIndex = UI.Get<List<string>>(control, "codePageKeys").IndexOf("28591");
             Assert.Equal(28591, config.GetStoredEncodingForFile(latin));
             Assert.Equal("<p>caf\u00e9</p>\r\n", preview.Text);
 
@@ -180,21 +175,21 @@ namespace RentaZo.DocConverters.XML.Tests
         {
             XmlFilterConfiguratForm form = new XmlFilterConfiguratForm("general");
             XMLConfiguratorControl_v2 control = ControlOf(form);
-            ComboBox input = C<ComboBox>(control, "comboInputEncoding");
-            ComboBox output = C<ComboBox>(control, "comboOutputEncoding");
+            ComboBox input = UI.Get<ComboBox>(control, "comboInputEncoding");
+            ComboBox output = UI.Get<ComboBox>(control, "comboOutputEncoding");
             Assert.Equal(Encoding.UTF8.EncodingName, input.Text);
             Assert.Equal("Same as original", output.Text);
             Assert.DoesNotContain(input.Items.Cast<string>(), n => n.StartsWith("Globalization."));
 
-            C<CheckBox>(control, "cbLogWarnings").Checked = true;
-            C<CheckBox>(control, "cbImportComments").Checked = true;
-            C<CheckBox>(control, "cbDetectEncoding").Checked = false;
-            C<CheckBox>(control, "cbDefNormalizeWS").Checked = false;
-            C<CheckBox>(control, "cbObserveXmlSpace").Checked = false;
-            C<CheckBox>(control, "cbRestoreCustomEntities").Checked = true;
+            UI.Get<CheckBox>(control, "cbLogWarnings").Checked = true;
+            UI.Get<CheckBox>(control, "cbImportComments").Checked = true;
+            UI.Get<CheckBox>(control, "cbDetectEncoding").Checked = false;
+            UI.Get<CheckBox>(control, "cbDefNormalizeWS").Checked = false;
+            UI.Get<CheckBox>(control, "cbObserveXmlSpace").Checked = false;
+            UI.Get<CheckBox>(control, "cbRestoreCustomEntities").Checked = true;
             input.Text = Encoding.GetEncoding(1252).EncodingName;
             output.Text = Encoding.Unicode.EncodingName;
-            C<TextBox>(control, "txtDtdAssoc").Text = "general.dtd";
+            UI.Get<TextBox>(control, "txtDtdAssoc").Text = "general.dtd";
             UI.Raise(form, "btnOk_Click");
 
             XmlFilterConfiguration_v2 saved = Stored("general");
@@ -216,31 +211,31 @@ namespace RentaZo.DocConverters.XML.Tests
             XmlFilterConfiguratForm form = WithSamples(out control);
             UI.Show(form, () =>
             {
-                ListView tags = C<ListView>(control, "lstHandledTags");
+                ListView tags = UI.Get<ListView>(control, "lstHandledTags");
 
-                C<TabControl>(control, "tabControl").SelectedIndex = 2;
+                UI.Get<TabControl>(control, "tabControl").SelectedIndex = 2;
                 UI.Raise(control, "btnPopulate_Click");
                 Assert.Equal(new[] { "book", "em", "note", "para" }, Column(tags, 0));
                 Assert.Equal(new[] { "inline;inherit ws", "struct;inherit ws", "struct;inherit ws", "struct;inherit ws" }, Column(tags, 1));
 
                 Select(tags, "para");
-                CheckBox inline = C<CheckBox>(control, "cbInline");
+                CheckBox inline = UI.Get<CheckBox>(control, "cbInline");
                 Assert.False(inline.Checked);
-                Assert.Equal(new[] { "id", "role" }, Column(C<ListView>(control, "lstAttributes"), 0));
-                Assert.Contains("<para id='1'>Text <em>one</em> more &nbsp;</para>", C<RichTextBox>(control, "rtbOccurrence").Text);
-                C<CheckBox>(control, "cbNonTrans").Checked = true;
-                C<CheckBox>(control, "cbTagContext").Checked = true;
-                C<CheckBox>(control, "cbTagComment").Checked = true;
-                C<ComboBox>(control, "cmbTagWS").SelectedIndex = 1;
+                Assert.Equal(new[] { "id", "role" }, Column(UI.Get<ListView>(control, "lstAttributes"), 0));
+                Assert.Contains("<para id='1'>Text <em>one</em> more &nbsp;</para>", UI.Get<RichTextBox>(control, "rtbOccurrence").Text);
+                UI.Get<CheckBox>(control, "cbNonTrans").Checked = true;
+                UI.Get<CheckBox>(control, "cbTagContext").Checked = true;
+                UI.Get<CheckBox>(control, "cbTagComment").Checked = true;
+                UI.Get<ComboBox>(control, "cmbTagWS").SelectedIndex = 1;
                 Assert.Equal("struct;nontrans;preserve ws;context;comment", tags.SelectedItems[0].SubItems[1].Text);
 
                 Select(tags, "em");
                 Assert.True(inline.Checked);
-                C<CheckBox>(control, "cbPlaceholder").Checked = true;
+                UI.Get<CheckBox>(control, "cbPlaceholder").Checked = true;
                 inline.Checked = false;
                 Assert.Equal("struct;placeholder;inherit ws", tags.SelectedItems[0].SubItems[1].Text);
 
-                C<TextBox>(control, "txtTag").Text = "extra";
+                UI.Get<TextBox>(control, "txtTag").Text = "extra";
                 UI.Raise(control, "btnAddTag_Click");
                 Assert.Equal("extra", tags.SelectedItems[0].SubItems[0].Text);
                 Select(tags, "note");
@@ -263,12 +258,12 @@ namespace RentaZo.DocConverters.XML.Tests
             XmlFilterConfiguratForm form = WithSamples(out control);
             UI.Show(form, () =>
             {
-                C<TabControl>(control, "tabControl").SelectedIndex = 2;
+                UI.Get<TabControl>(control, "tabControl").SelectedIndex = 2;
                 UI.Raise(control, "btnPopulate_Click");
-                Select(C<ListView>(control, "lstHandledTags"), "para");
-                ListView attributes = C<ListView>(control, "lstAttributes");
+                Select(UI.Get<ListView>(control, "lstHandledTags"), "para");
+                ListView attributes = UI.Get<ListView>(control, "lstAttributes");
 
-                C<TextBox>(control, "txtAttr").Text = "lang";
+                UI.Get<TextBox>(control, "txtAttr").Text = "lang";
                 UI.Raise(control, "btnAddAttr_Click");
                 Assert.Equal(new[] { "id", "lang", "role" }, Column(attributes, 0));
                 Select(attributes, "id");
@@ -276,26 +271,26 @@ namespace RentaZo.DocConverters.XML.Tests
                 Assert.Equal(new[] { "lang", "role" }, Column(attributes, 0));
 
                 Select(attributes, "role");
-                C<CheckBox>(control, "cbAttrTranslatable").Checked = true;
+                UI.Get<CheckBox>(control, "cbAttrTranslatable").Checked = true;
                 UI.WhenShown<XmlAttributeContextForm_v2>(f =>
                 {
-                    C<RadioButton>(f, "rbContentAndSibling").Checked = true;
-                    C<Button>(f, "btnOk").PerformClick();
+                    UI.Get<RadioButton>(f, "rbContentAndSibling").Checked = true;
+                    UI.Get<Button>(f, "btnOk").PerformClick();
                 });
                 UI.Raise(control, "btnAttrContext_Click");
                 UI.WhenShown<XmlAttributeCommentForm_v2>(f =>
                 {
-                    Assert.True(C<RadioButton>(f, "rbNone").Checked);
-                    C<RadioButton>(f, "rbContent").Checked = true;
-                    C<Button>(f, "btnOk").PerformClick();
+                    Assert.True(UI.Get<RadioButton>(f, "rbNone").Checked);
+                    UI.Get<RadioButton>(f, "rbContent").Checked = true;
+                    UI.Get<Button>(f, "btnOk").PerformClick();
                 });
                 UI.Raise(control, "btnAtrComment_Click");
                 UI.WhenShown<XmlAttributeNonTransForm_v2>(f =>
                 {
-                    C<RadioButton>(f, "rbInOnTheList").Checked = true;
-                    C<TextBox>(f, "tbValue").Text = "internal";
+                    UI.Get<RadioButton>(f, "rbInOnTheList").Checked = true;
+                    UI.Get<TextBox>(f, "tbValue").Text = "internal";
                     UI.Raise(f, "btnAddValue_Click");
-                    C<Button>(f, "btnOk").PerformClick();
+                    UI.Get<Button>(f, "btnOk").PerformClick();
                 });
                 UI.Raise(control, "btnAttrNonTrans_Click");
                 Assert.Equal("translatable;skip if listed;context+siblings;comment", attributes.SelectedItems[0].SubItems[1].Text);
@@ -309,7 +304,7 @@ namespace RentaZo.DocConverters.XML.Tests
             Assert.Equal(new[] { "internal" }, role.NonTransValues);
 
             XmlAttributeContextForm_v2 reopened = new XmlAttributeContextForm_v2(role.ContextType);
-            Assert.True(C<RadioButton>(reopened, "rbContentAndSibling").Checked);
+            Assert.True(UI.Get<RadioButton>(reopened, "rbContentAndSibling").Checked);
             Assert.Equal(AttributeContextCommentType.ContentAndSibling, reopened.ContextType);
         }
 
@@ -343,33 +338,33 @@ namespace RentaZo.DocConverters.XML.Tests
             XmlFilterConfiguratForm form = WithSamples(out control);
             UI.Show(form, () =>
             {
-                ListView groups = C<ListView>(control, "listEntityGroupes");
-                ListView custom = C<ListView>(control, "listCustomEntities");
-                C<TabControl>(control, "tabControl").SelectedIndex = 3;
+                ListView groups = UI.Get<ListView>(control, "listEntityGroupes");
+                ListView custom = UI.Get<ListView>(control, "listCustomEntities");
+                UI.Get<TabControl>(control, "tabControl").SelectedIndex = 3;
                 groups.Items[3].Checked = true;
                 groups.Items[0].Checked = false;
-                XmlFilterConfiguration_v2 config = C<XmlFilterConfiguration_v2>(control, "config");
+                XmlFilterConfiguration_v2 config = UI.Get<XmlFilterConfiguration_v2>(control, "config");
                 Assert.Equal(new[] { XmlEntityGroupes.XMLPredefined, XmlEntityGroupes.HTMLLatin1 }, config.GetSupportedEntityGroupes().ToArray());
 
                 UI.Raise(control, "btnPopulateCustomEntites_Click");
                 Assert.Equal(new[] { "nbsp", "reg" }, Column(custom, 0));
 
-                C<TextBox>(control, "textEntity").Text = "euro";
-                C<TextBox>(control, "textUnicode").Text = "x20ac";
-                Assert.Equal("\u20ac", C<TextBox>(control, "textCharacter").Text);
+                UI.Get<TextBox>(control, "textEntity").Text = "euro";
+                UI.Get<TextBox>(control, "textUnicode").Text = "x20ac";
+                Assert.Equal("\u20ac", UI.Get<TextBox>(control, "textCharacter").Text);
                 UI.Raise(control, "btnAddCustom_Click");
-                C<TextBox>(control, "textEntity").Text = "nbsp";
-                C<TextBox>(control, "textCharacter").Text = " ";
-                Assert.Equal("x20", C<TextBox>(control, "textUnicode").Text);
+                UI.Get<TextBox>(control, "textEntity").Text = "nbsp";
+                UI.Get<TextBox>(control, "textCharacter").Text = " ";
+                Assert.Equal("x20", UI.Get<TextBox>(control, "textUnicode").Text);
                 UI.Raise(control, "btnAddCustom_Click");
                 Select(custom, "reg");
-                C<RadioButton>(control, "radioEntityInline").Checked = true;
+                UI.Get<RadioButton>(control, "radioEntityInline").Checked = true;
                 UI.Raise(control, "btnAddCustom_Click");
                 Assert.Equal(new[] { "char", "char", "inline" }, Column(custom, 1));
                 Assert.Equal(new[] { "32", "8364", "0" }, new[] { custom.Items[0].SubItems[3].Text, custom.Items[2].SubItems[3].Text, custom.Items[1].SubItems[3].Text });
 
                 Select(custom, "euro");
-                Assert.Equal("8364", C<TextBox>(control, "textUnicode").Text);
+                Assert.Equal("8364", UI.Get<TextBox>(control, "textUnicode").Text);
                 UI.Raise(control, "btnRemoveCustom_Click");
                 Assert.Equal(new[] { "nbsp", "reg" }, Column(custom, 0));
 
@@ -389,14 +384,14 @@ namespace RentaZo.DocConverters.XML.Tests
             Assert.Null(page.AutomaticSelectedPath);
 
             page.LoadOptionsFromConverter(new Converter { Configuration = stored });
-            Assert.Equal("host.dtd", C<TextBox>(page, "txtDtdAssoc").Text);
+            Assert.Equal("host.dtd", UI.Get<TextBox>(page, "txtDtdAssoc").Text);
             string options = page.SaveOptionsToFile();
             Assert.Contains("assocdtd=\"host.dtd\"", options);
 
             page.LoadOptionsFromFile(options.Replace("host.dtd", "other.dtd"));
-            Assert.Equal("other.dtd", C<TextBox>(page, "txtDtdAssoc").Text);
+            Assert.Equal("other.dtd", UI.Get<TextBox>(page, "txtDtdAssoc").Text);
             page.LoadOptionsFromFile("not a format");
-            Assert.Equal("other.dtd", C<TextBox>(page, "txtDtdAssoc").Text);
+            Assert.Equal("other.dtd", UI.Get<TextBox>(page, "txtDtdAssoc").Text);
 
             page.SetAutomaticSelecetdPath();
             Assert.Equal(StoredPath("host"), page.AutomaticSelectedPath.Replace('\\', Path.DirectorySeparatorChar));

@@ -13,7 +13,7 @@ namespace RentaZo.DocConverters.XML
     /// </summary>
 	public class DtdProcessor
 	{
-        // taglist is null in case of an IO exception ( taglist can also be empty if no xml tag was found in the dtd file )
+        // taglist is empty in case of an IO exception or if no xml tag was found in the dtd file
         List<XmlTag_v2> taglist;
 		bool successfulProcess = true;
 
@@ -33,7 +33,7 @@ namespace RentaZo.DocConverters.XML
             catch (IOException)
             {
                 MessageBox.Show(RentaZoResourceManager.Instance.GetString(Assembly.GetExecutingAssembly(),"XmlFilterComfiguration.DtdProcessor.FileCantOpen"), AppDefines.AppName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                taglist = null;
+                taglist = new List<XmlTag_v2>();
                 return;
             }
             taglist = new List<XmlTag_v2>();
@@ -275,6 +275,7 @@ namespace RentaZo.DocConverters.XML
                                         c = (char)dtdReader.Read();
                                     }
                                     // skipping default value string
+                                    c = SkipQuotedValue(dtdReader, c);
                                     while (!Char.IsWhiteSpace(c)
                                            && !dtdReader.EndOfStream && c != '>')
                                     {
@@ -293,6 +294,7 @@ namespace RentaZo.DocConverters.XML
                             else
                             {
                                 // skipping default value for attribute (if present)
+                                c = SkipQuotedValue(dtdReader, c);
                                 while (!Char.IsWhiteSpace(c) && !dtdReader.EndOfStream && c != '>')
                                 {
                                     c = (char)dtdReader.Read();
@@ -374,8 +376,9 @@ namespace RentaZo.DocConverters.XML
         bool IsValidStartingNameChar(char c)
         {        
             int ic = (int)c;
-                // a-z, A-Z, "_", and long list of other characters
+                // a-z, A-Z, "_", ":", and long list of other characters
                 if (ic >= 65 && ic <= 90 ||
+                    ic == 58 ||
                     ic == 95 ||
                     ic >= 97 && ic <= 122 ||
                     ic >= 192 && ic <= 214 ||
@@ -595,8 +598,8 @@ namespace RentaZo.DocConverters.XML
         bool IsValidInsideNameChar(char c)
         {
             int ic = (int)c;
-            // '-', '.', '0' - '9', letters, combining characters, digits and extenders
-            return ic >= 45 && ic <= 46 || ic >= 48 && ic <= 57 || ic >= 65 && ic <= 90 || ic == 95 || ic >= 97 && ic <= 122 ||
+            // '-', '.', '0' - '9', ':', letters, combining characters, digits and extenders
+            return ic >= 45 && ic <= 46 || ic >= 48 && ic <= 58 || ic >= 65 && ic <= 90 || ic == 95 || ic >= 97 && ic <= 122 ||
                 ic == 183 || ic >= 192 && ic <= 214 || ic >= 216 && ic <= 246 || ic >= 248 && ic <= 305 || ic >= 308 && ic <= 318 ||
                 ic >= 321 && ic <= 328 || ic >= 330 && ic <= 382 || ic >= 384 && ic <= 451 || ic >= 461 && ic <= 496 ||
                 ic >= 500 && ic <= 501 || ic >= 506 && ic <= 535 || ic >= 592 && ic <= 680 || ic >= 699 && ic <= 705 ||
@@ -669,6 +672,21 @@ namespace RentaZo.DocConverters.XML
                 ic >= 19968 && ic <= 40869 || ic >= 44032 && ic <= 55203;
         }
 
+
+        /// <summary>
+        /// Skips a quoted attribute value up to its closing quote and returns the character after it.
+        /// Any other character is returned as it is.
+        /// </summary>
+        char SkipQuotedValue(StreamReader dtdReader, char c)
+        {
+            if (c != '"' && c != '\'')
+                return c;
+            char quote = c;
+            do
+                c = (char)dtdReader.Read();
+            while (c != quote && !dtdReader.EndOfStream);
+            return (char)dtdReader.Read();
+        }
 
         internal List<string> GetTagAttributes(string tagname)
         {

@@ -128,7 +128,7 @@ namespace RentaZo.DocConverters.XML
         {
             try
             {
-                StreamReader sr = new StreamReader(path);
+                StreamReader sr = new StreamReader(path, Encoding.GetEncoding(encodingKey));
                 cachedLines.Clear();
 
                 using (sr)
@@ -189,7 +189,11 @@ namespace RentaZo.DocConverters.XML
                     StringBuilder sb = new StringBuilder();
 
                     for (int i = start - 1; i < end; i++)
+                    {
+                        if (i >= start)
+                            sb.Append('\n');
                         sb.Append(cachedLines[i]);
+                    }
 
                     return sb.ToString();
                 }

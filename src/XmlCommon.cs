@@ -128,11 +128,11 @@ namespace RentaZo.DocConverters.XML
             }
             // Only the five predefined entities are handled here. Numeric references such as
             // "&#65;" are left for ResolveCharacterReferences.
-            sb.Replace("&amp;", "&");
             sb.Replace("&apos;", "\'");
             sb.Replace("&quot;", "\"");
             sb.Replace("&gt;", ">");
             sb.Replace("&lt;", "<");
+            sb.Replace("&amp;", "&");
         }
 
         /// <summary>
@@ -243,7 +243,7 @@ namespace RentaZo.DocConverters.XML
                                         filename, false); 
             if( encodingstring == null )
             {
-                encodingstring = defenc.BodyName;
+                encodingstring = defenc.WebName;
             }
             try
             {
@@ -334,7 +334,7 @@ namespace RentaZo.DocConverters.XML
                                         filename, false);
             if (encodingstring == null)
             {
-                encodingstring = defenc.BodyName;
+                encodingstring = defenc.WebName;
             }
 
             string beforeFullValue = null;

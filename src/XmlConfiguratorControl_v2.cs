@@ -777,7 +777,7 @@ namespace RentaZo.DocConverters.XML
 			this.cbPlaceholder.Name = "cbPlaceholder";
 			this.cbPlaceholder.Size = new Size(196, 20);
 			this.cbPlaceholder.TabIndex = 5;
-			this.cbPlaceholder.Text = "Required";
+			this.cbPlaceholder.Text = "Placeholder";
 			this.cbPlaceholder.UseVisualStyleBackColor = true;
 			this.cbPlaceholder.CheckedChanged += new EventHandler(this.cbPlaceholder_CheckedChanged);
 			// 
@@ -1963,12 +1963,16 @@ namespace RentaZo.DocConverters.XML
 		private void HandleTagListChangedEvent()
 		{
 			List<string> TagNamesInConfig = config.GetTagNames();
+			List<ListViewItem> itemsToDelete = new List<ListViewItem>();
 			
 			foreach (ListViewItem item in lstHandledTags.Items)
 			{
 				if (!TagNamesInConfig.Contains(item.SubItems[0].Text))
-					lstHandledTags.Items.Remove(item);
+					itemsToDelete.Add(item);
 			}
+
+			foreach (ListViewItem item in itemsToDelete)
+				lstHandledTags.Items.Remove(item);
 
 			List<string> tagsAlreadyInList = new List<string>();
 
@@ -2093,11 +2097,15 @@ namespace RentaZo.DocConverters.XML
 				attributesInConfig = cachedTag.GetAttributeNames();
 
 			// Remove the attributes not in the config
+			List<ListViewItem> itemsToDelete = new List<ListViewItem>();
 			foreach (ListViewItem item in lstAttributes.Items)
 			{
 				if (!attributesInConfig.Contains(item.SubItems[0].Text))
-					lstAttributes.Items.Remove(item);
+					itemsToDelete.Add(item);
 			}
+
+			foreach (ListViewItem item in itemsToDelete)
+				lstAttributes.Items.Remove(item);
 
 			List<string> attributesAlreadyInList = new List<string>();
 

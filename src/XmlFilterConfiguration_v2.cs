@@ -1162,7 +1162,7 @@ namespace RentaZo.DocConverters.XML
 			{
 				XMLEntity xe = new XMLEntity();
 				xe.charvalue = ((char)ent.Character).ToString();
-				xe.cod = ent.Character;
+				xe.cod = (ent.Type == EntityRepresentationType.Character) ? ent.Character : -2;
 				xe.name = ent.Name;
 				xe.tag = (ent.Type == EntityRepresentationType.Character ) ? false : true;
 				ell.Add(xe);
@@ -1524,6 +1524,7 @@ namespace RentaZo.DocConverters.XML
 			ent.Type = ert;
 			ent.Character = code;
 			handledEntities.Add(ent);
+			Dirty = true;
 			if (EntityListChangedEvenet != null)
 				EntityListChangedEvenet();
 		}
@@ -2042,8 +2043,8 @@ namespace RentaZo.DocConverters.XML
 		{
 			get {
 				return (outputEncodingKey == XmlFilterConfiguration_v2.SameAsOriginalEncodingKey) ? 
-					Encoding.GetEncoding(inputEncodingKey).BodyName
-					: Encoding.GetEncoding( outputEncodingKey ).BodyName;  }
+					Encoding.GetEncoding(inputEncodingKey).WebName
+					: Encoding.GetEncoding( outputEncodingKey ).WebName;  }
 			set 
 			{
 				if (value == null)

@@ -54,8 +54,9 @@ namespace RentaZo.DocConverters.XML.Tests
         XmlFilterConfiguratForm WithSamples(out XMLConfiguratorControl_v2 control)
         {
             string dtd = WriteFile("book.dtd", "<!ELEMENT book (para)*>\n<!ATTLIST para role CDATA #IMPLIED>\n");
-            string a = WriteFile("a.xml", "<book>\n<para id='1'>Text <em>one</em> more &nbsp;</para>\n<para>Two &amp; &reg;</para>\n</book>\n");
-            string b = WriteFile("b.xml", "<book><note>x</note></book>\n");
+            string a = WriteFile("a.xml", "<book>\n<para\nid='1'>Text <em>one</em> more &nbsp;</para>\n<para>Two &amp; &reg;</para>\n</book>\n");
+            string b = Path.Combine(Folder, "b.xml");
+            File.WriteAllText(b, "<?xml version='1.0' encoding='iso-8859-1'?>\n<book>\n<note>caf\u00e9</note>\n</book>\n", Encoding.GetEncoding(28591));
             StoreFormat("book", c =>
             {
                 c.AddSampleFile(new[] { a, b });
@@ -217,21 +218,31 @@ namespace RentaZo.DocConverters.XML.Tests
                 UI.Raise(control, "btnPopulate_Click");
                 Assert.Equal(new[] { "book", "em", "note", "para" }, Column(tags, 0));
                 Assert.Equal(new[] { "inline;inherit ws", "struct;inherit ws", "struct;inherit ws", "struct;inherit ws" }, Column(tags, 1));
+                UI.Get<XmlFilterConfiguration_v2>(control, "config").Clear();
+                Assert.Empty(tags.Items);
+                UI.Raise(control, "btnPopulate_Click");
 
+                RichTextBox occurrence = UI.Get<RichTextBox>(control, "rtbOccurrence");
+                Select(tags, "book");
+                Assert.StartsWith("<book>\n<note>caf\u00e9</note>", occurrence.Text);
                 Select(tags, "para");
                 CheckBox inline = UI.Get<CheckBox>(control, "cbInline");
                 Assert.False(inline.Checked);
-                Assert.Equal(new[] { "id", "role" }, Column(UI.Get<ListView>(control, "lstAttributes"), 0));
-                Assert.Contains("<para id='1'>Text <em>one</em> more &nbsp;</para>", UI.Get<RichTextBox>(control, "rtbOccurrence").Text);
+                ListView attributes = UI.Get<ListView>(control, "lstAttributes");
+                Assert.Equal(new[] { "id", "role" }, Column(attributes, 0));
+                Assert.Contains("<para\nid='1'>Text <em>one</em> more &nbsp;</para>", occurrence.Text);
                 UI.Get<CheckBox>(control, "cbNonTrans").Checked = true;
                 UI.Get<CheckBox>(control, "cbTagContext").Checked = true;
                 UI.Get<CheckBox>(control, "cbTagComment").Checked = true;
                 UI.Get<ComboBox>(control, "cmbTagWS").SelectedIndex = 1;
                 Assert.Equal("struct;nontrans;preserve ws;context;comment", tags.SelectedItems[0].SubItems[1].Text);
 
+                attributes.Items[1].Selected = true;
                 Select(tags, "em");
                 Assert.True(inline.Checked);
-                UI.Get<CheckBox>(control, "cbPlaceholder").Checked = true;
+                CheckBox placeholder = UI.Get<CheckBox>(control, "cbPlaceholder");
+                Assert.Equal("Placeholder", placeholder.Text);
+                placeholder.Checked = true;
                 inline.Checked = false;
                 Assert.Equal("struct;placeholder;inherit ws", tags.SelectedItems[0].SubItems[1].Text);
 
@@ -341,18 +352,19 @@ namespace RentaZo.DocConverters.XML.Tests
                 ListView groups = UI.Get<ListView>(control, "listEntityGroupes");
                 ListView custom = UI.Get<ListView>(control, "listCustomEntities");
                 UI.Get<TabControl>(control, "tabControl").SelectedIndex = 3;
+                UI.Get<TextBox>(control, "textEntity").Text = "euro";
+                UI.Get<TextBox>(control, "textUnicode").Text = "x20ac";
+                Assert.Equal("\u20ac", UI.Get<TextBox>(control, "textCharacter").Text);
+                UI.Raise(control, "btnAddCustom_Click");
+                Assert.True(control.Dirty);
                 groups.Items[3].Checked = true;
                 groups.Items[0].Checked = false;
                 XmlFilterConfiguration_v2 config = UI.Get<XmlFilterConfiguration_v2>(control, "config");
                 Assert.Equal(new[] { XmlEntityGroupes.XMLPredefined, XmlEntityGroupes.HTMLLatin1 }, config.GetSupportedEntityGroupes().ToArray());
 
                 UI.Raise(control, "btnPopulateCustomEntites_Click");
-                Assert.Equal(new[] { "nbsp", "reg" }, Column(custom, 0));
+                Assert.Equal(new[] { "euro", "nbsp", "reg" }, Column(custom, 0));
 
-                UI.Get<TextBox>(control, "textEntity").Text = "euro";
-                UI.Get<TextBox>(control, "textUnicode").Text = "x20ac";
-                Assert.Equal("\u20ac", UI.Get<TextBox>(control, "textCharacter").Text);
-                UI.Raise(control, "btnAddCustom_Click");
                 UI.Get<TextBox>(control, "textEntity").Text = "nbsp";
                 UI.Get<TextBox>(control, "textCharacter").Text = " ";
                 Assert.Equal("x20", UI.Get<TextBox>(control, "textUnicode").Text);
@@ -361,7 +373,7 @@ namespace RentaZo.DocConverters.XML.Tests
                 UI.Get<RadioButton>(control, "radioEntityInline").Checked = true;
                 UI.Raise(control, "btnAddCustom_Click");
                 Assert.Equal(new[] { "char", "char", "inline" }, Column(custom, 1));
-                Assert.Equal(new[] { "32", "8364", "0" }, new[] { custom.Items[0].SubItems[3].Text, custom.Items[2].SubItems[3].Text, custom.Items[1].SubItems[3].Text });
+                Assert.Equal(new[] { "0", "32", "8364" }, Column(custom, 3));
 
                 Select(custom, "euro");
                 Assert.Equal("8364", UI.Get<TextBox>(control, "textUnicode").Text);

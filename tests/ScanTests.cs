@@ -78,6 +78,10 @@ namespace RentaZo.DocConverters.XML.Tests
             Assert.True(tags["li"].Inline);
             Assert.True(tags["i"].Inline);
             Assert.Equal(progress.MaxProgress, progress.CurrentProgress);
+
+            // without a declaration the sample is read in the format's encoding
+            File.WriteAllText(path, "<k\u0159\u00ed\u017e/>", Encoding.GetEncoding(1250));
+            Assert.Contains("k\u0159\u00ed\u017e", Tags(XmlCommon.GetTagList(path, Encoding.GetEncoding(1250), Progress(), 0)).Keys);
         }
 
         [Fact]
@@ -87,6 +91,9 @@ namespace RentaZo.DocConverters.XML.Tests
             List<XmlEntity_v2> entities = XmlCommon.GetEntityList(path, Encoding.UTF8, Progress(), 0);
             Assert.Equal(new[] { "nbsp", "co" }, entities.ConvertAll(e => e.Name).ToArray());
             Assert.Null(XmlCommon.GetEntityList(Path.Combine(Folder, "missing.xml"), Encoding.UTF8, Progress(), 0));
+
+            File.WriteAllText(path, "<p>&\u0451\u0436;</p>", Encoding.GetEncoding(1251));
+            Assert.Equal(new[] { "\u0451\u0436" }, XmlCommon.GetEntityList(path, Encoding.GetEncoding(1251), Progress(), 0).ConvertAll(e => e.Name).ToArray());
         }
 
         [Fact]
@@ -112,9 +119,9 @@ namespace RentaZo.DocConverters.XML.Tests
             sb = new StringBuilder("<a href=\"x\">'&'\n</a>");
             XmlCommon.ReplaceXmlAttProhibitedChars(sb);
             Assert.Equal("&lt;a href=&quot;x&quot;&gt;&apos;&amp;&apos;&#xa;&lt;/a&gt;", sb.ToString());
-            sb = new StringBuilder("&lt;&quot;&apos;&gt;&amp;");
+            sb = new StringBuilder("&lt;&quot;&apos;&gt;&amp;&amp;lt;");
             XmlCommon.ResolveXmlEntities(sb);
-            Assert.Equal("<\"'>&", sb.ToString());
+            Assert.Equal("<\"'>&&lt;", sb.ToString());
 
             sb = new StringBuilder(" \t ab \n");
             XmlCommon.SBTrimStart(sb);
@@ -131,22 +138,31 @@ namespace RentaZo.DocConverters.XML.Tests
         {
             string dtd = WriteFile("book.dtd",
                 "<!-- book -->\n<!ELEMENT doc (p|list)*>\n" +
-                "<!ATTLIST doc version CDATA #FIXED \"1.0\">\n" +
+                "<!ATTLIST doc version CDATA #FIXED \"1 0\">\n" +
                 "<!ELEMENT p (#PCDATA)>\n" +
                 "<!ATTLIST p id ID #IMPLIED\n" +
                 "            align (left|right) \"left\"\n" +
                 "            type NOTATION (gif|png) #REQUIRED>\n" +
-                "<!ATTLIST p role CDATA #IMPLIED>\n" +
+                "<!ATTLIST p xml:lang CDATA #IMPLIED role CDATA 'no title'>\n" +
+                "<!ELEMENT svg:rect EMPTY>\n" +
                 "<!ELEMENT list EMPTY>\n");
             DtdProcessor processor = new DtdProcessor(dtd);
 
             Assert.True(processor.SuccessfulParse);
-            Assert.Equal(new[] { "doc", "list", "p" }, new SortedSet<string>(processor.FoundTagNames));
-            Assert.Equal(new[] { "id", "align", "type", "role" }, processor.GetTagAttributes("p").ToArray());
+            Assert.Equal(new[] { "doc", "list", "p", "svg:rect" }, new SortedSet<string>(processor.FoundTagNames));
+            Assert.Equal(new[] { "id", "align", "type", "xml:lang", "role" }, processor.GetTagAttributes("p").ToArray());
             Assert.Equal(new[] { "version" }, processor.GetTagAttributes("doc").ToArray());
             Assert.Empty(processor.GetTagAttributes("list"));
 
             Assert.False(new DtdProcessor(WriteFile("bad.dtd", "<!ELEMENT 1doc EMPTY>\n")).SuccessfulParse);
+
+            // a DTD that cannot be opened says so and reads as one without tags
+            string shown = null;
+            UI.WhenShown<System.Windows.Forms.Form>(f => { shown = f.Text; f.Close(); });
+            DtdProcessor missing = new DtdProcessor(Path.Combine(Folder, "missing.dtd"));
+            Assert.Equal(AppDefines.AppName, shown);
+            Assert.Empty(missing.FoundTagNames);
+            Assert.Empty(missing.GetTagAttributes("p"));
         }
 
         [Fact]

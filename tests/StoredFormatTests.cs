@@ -243,18 +243,24 @@ namespace RentaZo.DocConverters.XML.Tests
             config.AddHandledTag(b);
             config.AddSupportedEntityGroup(XmlEntityGroupes.ISOPUBPublishing);
             config.AddHandledEntity("myamp", EntityRepresentationType.Character, 38);
+            config.AddHandledEntity("logo", EntityRepresentationType.RentaZoTag, 0);
             config.ImportedEntities.Add(8364, "euro");
+            config.OutputEncodingKey = 1251;
 
             XMLFilterConfiguration legacy = XmlFilterConfiguration_v2.ConvertToLegacyFormat(config);
             Assert.Same(config, legacy.NewTypeConfig);
             Assert.True(legacy.SupportsBasicFormating);
             Assert.Equal("conv", legacy.getName());
-            Assert.Equal("utf-8", legacy.OeName);
+            Assert.Equal("windows-1251", legacy.OeName);
             Assert.Equal(new object[] { 0, 11 }, legacy.getSelectedEntityGroupes().ToArray());
             Assert.True(legacy.getHandledTagList().getTag("b").inline);
             Assert.True(legacy.getHandledTagList().getTag("b").getHandledAttribute("href").translatable);
             Assert.Equal("myamp", legacy.getEntity(38));
             Assert.Equal("euro", legacy.iecImportedEntities.GetNameOfChar(8364));
+
+            XmlFilterConfiguration_v2 back = XmlFilterConfiguration_v2.Migrate(legacy);
+            Assert.Equal(1251, back.OutputEncodingKey);
+            Assert.Equal(EntityRepresentationType.RentaZoTag, back.GetEntity("logo").Type);
 
         }
     }

@@ -24,6 +24,7 @@ namespace RentaZo.DocConverters.XML
         /// <param name="dtdpath">Path of dtd file to process</param>
         public DtdProcessor(string dtdpath)
         {
+            taglist = new List<XmlTag_v2>();
             StreamReader dtdReader;
             // we might be getting an IO exception ( occurs, for instance, if file name is valid but contents are removed; empty string file name leads to argument exception instead)
             try
@@ -33,10 +34,8 @@ namespace RentaZo.DocConverters.XML
             catch (IOException)
             {
                 MessageBox.Show(RentaZoResourceManager.Instance.GetString(Assembly.GetExecutingAssembly(),"XmlFilterComfiguration.DtdProcessor.FileCantOpen"), AppDefines.AppName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                taglist = new List<XmlTag_v2>();
                 return;
             }
-            taglist = new List<XmlTag_v2>();
             StringBuilder checkForTagName = new StringBuilder(9);
 
             for (int i = 0; i < 9; i++)

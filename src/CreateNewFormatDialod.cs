@@ -362,6 +362,7 @@ namespace RentaZo.DocConverters.XML
                 // The configurator shares this dialog's owner, so it remains parented to the
                 // opening window when this dialog closes afterwards.
                 xmlconffrm.ShowDialog(this.Owner);           
+                xmlconffrm.Dispose();
             }
             else
             {
@@ -369,6 +370,7 @@ namespace RentaZo.DocConverters.XML
                 // copy mode until a row is selected.
                 XmlFilterConfiguratForm xmlconffrm = new XmlFilterConfiguratForm(this.tbFormatName.Text, this.listFormats.SelectedItems[0].SubItems[0].Text);
                 xmlconffrm.ShowDialog(this.Owner);           
+                xmlconffrm.Dispose();
             }
             // This runs after the configurator returns, whether that form was saved or cancelled.
             this.Close();

@@ -34,6 +34,7 @@ namespace RentaZo.DocConverters.XML
             catch (IOException)
             {
                 MessageBox.Show(RentaZoResourceManager.Instance.GetString(Assembly.GetExecutingAssembly(),"XmlFilterComfiguration.DtdProcessor.FileCantOpen"), AppDefines.AppName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                successfulProcess = false;
                 return;
             }
             StringBuilder checkForTagName = new StringBuilder(9);
@@ -208,8 +209,8 @@ namespace RentaZo.DocConverters.XML
                                 }
                                 if (dtdReader.EndOfStream)
                                     this.successfulProcess = false;
-                                // Skipping another character after last closing parenthasis
-                                dtdReader.Read();
+                                // Reading the character after last closing parenthasis
+                                c = (char)dtdReader.Read();
                             }
                             else
                             {
@@ -238,8 +239,8 @@ namespace RentaZo.DocConverters.XML
                                         if (c == ')')
                                             parenthasiscount--;
                                     }
-                                    // Skipping another character after last closing parenthasis
-                                    dtdReader.Read();
+                                    // Reading the character after last closing parenthasis
+                                    c = (char)dtdReader.Read();
                                 }
                                 else
                                 {
@@ -330,6 +331,7 @@ namespace RentaZo.DocConverters.XML
                 checkForTagName.Append(c);
             }
 
+            dtdReader.Close();
             finalizeTagList();
 		}
 

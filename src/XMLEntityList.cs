@@ -87,7 +87,7 @@ namespace RentaZo.DocConverters.XML
 			{
 				XMLEntity en = o as XMLEntity;
 				if (alreadyDone.Contains(en.cod) && en.cod >= 0)
-					ret.addEntity(en.name, en.name, en.cod);
+					ret.addEntity(en.name, en.charvalue, en.cod);
 			}
 
 			return ret;

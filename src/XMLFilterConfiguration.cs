@@ -215,6 +215,8 @@ namespace RentaZo.DocConverters.XML
 				foreach(System.IO.FileInfo file in dir.GetFiles("*.mxbf"))
 				{
 					XMLFilterConfiguration conf = getDeserialized(file.Name);
+					if (conf == null)
+						continue;
                     string[] row = new string[2];
                     row[0] = conf.getName();
                     row[1] = System.IO.Path.GetFileName(conf.getDtdPath());
@@ -237,8 +239,10 @@ namespace RentaZo.DocConverters.XML
 				foreach(System.IO.FileInfo file in dir.GetFiles("*.mxbf"))
 				{
 					XMLFilterConfiguration conf = getDeserialized(file.Name);
+					if (conf == null)
+						continue;
 					string dtdpath = conf.getDtdPath();
-					if(dtdpath!="")
+					if(!string.IsNullOrEmpty(dtdpath))
 					{
 						dtdpath = dtdpath.Remove(0,dtdpath.LastIndexOf('\\') + 1);
 						dtds.Add(dtdpath);
@@ -269,16 +273,28 @@ namespace RentaZo.DocConverters.XML
 		{
 			System.Xml.Serialization.XmlSerializer s = new System.Xml.Serialization.XmlSerializer(typeof(XMLFilterConfiguration));
 			System.IO.TextWriter w = new System.IO.StreamWriter(((System.Windows.Forms.SaveFileDialog)sender).FileName);
-			s.Serialize(w, this);
-			w.Close();
+			try
+			{
+				s.Serialize(w, this);
+			}
+			finally
+			{
+				w.Close();
+			}
 		}
 		
 		public void writeXml(string filename)
 		{ 
 			System.Xml.Serialization.XmlSerializer s = new System.Xml.Serialization.XmlSerializer(typeof(XMLFilterConfiguration));
 			System.IO.TextWriter w = new System.IO.StreamWriter(filename); 
-			s.Serialize(w, this); 
-			w.Close();
+			try
+			{
+				s.Serialize(w, this); 
+			}
+			finally
+			{
+				w.Close();
+			}
 		}
 		
 		public static XMLFilterConfiguration getDeserializedXml(string path)
@@ -586,6 +602,12 @@ namespace RentaZo.DocConverters.XML
 		    {
 		        switch ( (int)entitygroupes[i] )
 		        {
+		            case /* XMLPredefined */ 0 : 
+		                {
+		                    if ( XMLPredefined.getEntity(charValue) != null )
+		                        counter++;
+		                    break;
+		                }
 		            case /* HTMLSymbol.Entities */ 1 : 
 		                {
 		                    if ( RentaZo.DocConverters.XML.EntityGroupes.HTMLSymbol.getEntity(charValue) != null )

@@ -137,6 +137,13 @@ namespace RentaZo.DocConverters.XML
             this.listValues.Items.Remove(this.listValues.SelectedItem);
         }
 
+        private void tbValue_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
+        {
+            // Enter goes to the text box instead of the OK button while there is a value to add.
+            if (e.KeyCode == Keys.Enter && this.btnAddValue.Enabled)
+                e.IsInputKey = true;
+        }
+
         private void tbValue_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Enter in the text box adds the value when Add is enabled, and the key press is
@@ -318,6 +325,7 @@ namespace RentaZo.DocConverters.XML
             this.tbValue.TabIndex = 1;
             this.tbValue.TextChanged += new System.EventHandler(this.tbValue_TextChanged);
             this.tbValue.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tbValue_KeyPress);
+            this.tbValue.PreviewKeyDown += new System.Windows.Forms.PreviewKeyDownEventHandler(this.tbValue_PreviewKeyDown);
             // 
             // btnDeleteValue
             // 

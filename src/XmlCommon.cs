@@ -205,10 +205,10 @@ namespace RentaZo.DocConverters.XML
                     // of 0 is also left unreplaced.
                     if (charval > 0)
                     {
-                        // The whole "&...;" span collapses into one character, and the next search
-                        // starts right after it.
+                        // The whole "&...;" span collapses into its character (a surrogate pair above
+                        // U+FFFF), and the next search starts right after its first char.
                         sb = sb.Remove(ampos, semicolonpos - ampos + 1);
-                        sb = sb.Insert(ampos, (char)charval);
+                        sb = sb.Insert(ampos, charval > 0xFFFF ? char.ConvertFromUtf32(charval) : ((char)charval).ToString());
                     }
                 }
 
@@ -245,9 +245,10 @@ namespace RentaZo.DocConverters.XML
             {
                 encodingstring = defenc.WebName;
             }
+            RentaZoXmlReader xmlReader = null;
             try
             {
-                RentaZoXmlReader xmlReader = new RentaZoXmlReader( 
+                xmlReader = new RentaZoXmlReader( 
                                             filename, System.Text.Encoding.GetEncoding( encodingstring ),
                                             false);
 
@@ -297,6 +298,8 @@ namespace RentaZo.DocConverters.XML
             }
             catch
             {
+                if (xmlReader != null)
+                    xmlReader.Close();
                 return null;
             }
         }
@@ -341,9 +344,10 @@ namespace RentaZo.DocConverters.XML
             RentaZoXmlReaderStates beforeState = RentaZoXmlReaderStates.Tag;
             ITagType beforeTagType = ITagType.OpenTag;
             XmlTag_v2 xmltagcur = null;
+            RentaZoXmlReader xmlReader = null;
             try
             {
-                RentaZoXmlReader xmlReader = new RentaZoXmlReader( 
+                xmlReader = new RentaZoXmlReader( 
                                             filename, System.Text.Encoding.GetEncoding( encodingstring ),
                                             false);
 
@@ -450,6 +454,8 @@ namespace RentaZo.DocConverters.XML
             {
                 // An exception returns the tags collected so far rather than null, unlike
                 // GetEntityList.
+                if (xmlReader != null)
+                    xmlReader.Close();
                 return retval;
             }
         

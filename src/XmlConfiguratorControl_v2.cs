@@ -1742,8 +1742,7 @@ namespace RentaZo.DocConverters.XML
 			List<XmlEntityGroupes> enabledGroupes = config.GetSupportedEntityGroupes();
             foreach (ListViewItem entgrp in listEntityGroupes.Items)
 			{
-				if (enabledGroupes.Contains((XmlEntityGroupes)entgrp.Tag))
-					entgrp.Checked = true;
+				entgrp.Checked = enabledGroupes.Contains((XmlEntityGroupes)entgrp.Tag);
 			}
 		}
 
@@ -2455,7 +2454,7 @@ namespace RentaZo.DocConverters.XML
 		private void comboFiles_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			// Feltöltjüni az aktuális tag infóit...
-			if ( comboFiles.SelectedIndex < 0 || comboFiles.Items.Count == 0 )
+			if ( comboFiles.SelectedIndex < 0 || comboFiles.Items.Count == 0 || cachedTag == null )
 			{
 				rtbOccurrence.Text = "";
 				listItems.Items.Clear();
@@ -2717,7 +2716,7 @@ namespace RentaZo.DocConverters.XML
 				else                
 					textUnicode.Text = (int)textCharacter.Text[0] + "";
 			}
-			else
+			else if ( textCharacter.Focused )
 				textUnicode.Text = "";
 
 			UpdateControlStates();

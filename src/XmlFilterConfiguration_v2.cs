@@ -1057,7 +1057,8 @@ namespace RentaZo.DocConverters.XML
             {
                 XMLFilterConfiguration migrate = XMLFilterConfiguration.getDeserialized((cfgs[i] as string[])[0]);
                 XmlFilterConfiguration_v2 cfg = Migrate(migrate);
-                cfg.Save();
+                if (cfg != null)
+                    cfg.Save();
             }
 		}
 

@@ -225,6 +225,11 @@ namespace RentaZo.DocConverters.XML.Tests
                 RichTextBox occurrence = UI.Get<RichTextBox>(control, "rtbOccurrence");
                 Select(tags, "book");
                 Assert.StartsWith("<book>\n<note>caf\u00e9</note>", occurrence.Text);
+                // picking another file with no tag selected shows nothing
+                ComboBox files = UI.Get<ComboBox>(control, "comboFiles");
+                Select(tags, null);
+                files.SelectedIndex = 1 - files.SelectedIndex;
+                Assert.Equal("", occurrence.Text);
                 Select(tags, "para");
                 CheckBox inline = UI.Get<CheckBox>(control, "cbInline");
                 Assert.False(inline.Checked);
@@ -299,8 +304,13 @@ namespace RentaZo.DocConverters.XML.Tests
                 UI.WhenShown<XmlAttributeNonTransForm_v2>(f =>
                 {
                     UI.Get<RadioButton>(f, "rbInOnTheList").Checked = true;
-                    UI.Get<TextBox>(f, "tbValue").Text = "internal";
-                    UI.Raise(f, "btnAddValue_Click");
+                    // Enter in the value box adds the value instead of pressing OK
+                    TextBox value = UI.Get<TextBox>(f, "tbValue");
+                    value.Text = "internal";
+                    Message enter = Message.Create(value.Handle, 0x100, (IntPtr)Keys.Enter, IntPtr.Zero);
+                    Assert.Equal(PreProcessControlState.MessageNeeded, value.PreProcessControlMessage(ref enter));
+                    Assert.Equal(DialogResult.None, f.DialogResult);
+                    UI.Raise(f, "tbValue_KeyPress", new KeyPressEventArgs('\r'));
                     UI.Get<Button>(f, "btnOk").PerformClick();
                 });
                 UI.Raise(control, "btnAttrNonTrans_Click");
@@ -391,7 +401,11 @@ namespace RentaZo.DocConverters.XML.Tests
         [Fact]
         public void ControlWorksAsTheConvertersOptionsPage()
         {
-            XmlFilterConfiguration_v2 stored = StoreFormat("host", c => c.DtdName = "host.dtd");
+            XmlFilterConfiguration_v2 stored = StoreFormat("host", c =>
+            {
+                c.DtdName = "host.dtd";
+                c.AddSupportedEntityGroup(XmlEntityGroupes.HTMLLatin1);
+            });
             XMLConfiguratorControl_v2 page = new XMLConfiguratorControl_v2(new XmlFilterConfiguration_v2());
             Assert.Null(page.AutomaticSelectedPath);
 
@@ -400,8 +414,12 @@ namespace RentaZo.DocConverters.XML.Tests
             string options = page.SaveOptionsToFile();
             Assert.Contains("assocdtd=\"host.dtd\"", options);
 
-            page.LoadOptionsFromFile(options.Replace("host.dtd", "other.dtd"));
+            ListView groups = UI.Get<ListView>(page, "listEntityGroupes");
+            Assert.True(groups.Items[3].Checked);
+
+            page.LoadOptionsFromFile(options.Replace("host.dtd", "other.dtd").Replace("<EntityGroupe value=\"HTMLLatin1\" />", ""));
             Assert.Equal("other.dtd", UI.Get<TextBox>(page, "txtDtdAssoc").Text);
+            Assert.False(groups.Items[3].Checked);
             page.LoadOptionsFromFile("not a format");
             Assert.Equal("other.dtd", UI.Get<TextBox>(page, "txtDtdAssoc").Text);
 

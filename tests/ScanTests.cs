@@ -139,6 +139,7 @@ namespace RentaZo.DocConverters.XML.Tests
             string dtd = WriteFile("book.dtd",
                 "<!-- book -->\n<!ELEMENT doc (p|list)*>\n" +
                 "<!ATTLIST doc version CDATA #FIXED \"1 0\">\n" +
+                "<!ATTLIST doc kind (a|b) #FIXED \"a\" n NOTATION (x) #FIXED 'x' level CDATA #IMPLIED>\n" +
                 "<!ELEMENT p (#PCDATA)>\n" +
                 "<!ATTLIST p id ID #IMPLIED\n" +
                 "            align (left|right) \"left\"\n" +
@@ -151,7 +152,7 @@ namespace RentaZo.DocConverters.XML.Tests
             Assert.True(processor.SuccessfulParse);
             Assert.Equal(new[] { "doc", "list", "p", "svg:rect" }, new SortedSet<string>(processor.FoundTagNames));
             Assert.Equal(new[] { "id", "align", "type", "xml:lang", "role" }, processor.GetTagAttributes("p").ToArray());
-            Assert.Equal(new[] { "version" }, processor.GetTagAttributes("doc").ToArray());
+            Assert.Equal(new[] { "version", "kind", "n", "level" }, processor.GetTagAttributes("doc").ToArray());
             Assert.Empty(processor.GetTagAttributes("list"));
 
             Assert.False(new DtdProcessor(WriteFile("bad.dtd", "<!ELEMENT 1doc EMPTY>\n")).SuccessfulParse);
@@ -161,6 +162,7 @@ namespace RentaZo.DocConverters.XML.Tests
             UI.WhenShown<System.Windows.Forms.Form>(f => { shown = f.Text; f.Close(); });
             DtdProcessor missing = new DtdProcessor(Path.Combine(Folder, "missing.dtd"));
             Assert.Equal(AppDefines.AppName, shown);
+            Assert.False(missing.SuccessfulParse);
             Assert.Empty(missing.FoundTagNames);
             Assert.Empty(missing.GetTagAttributes("p"));
         }

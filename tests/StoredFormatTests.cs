@@ -139,9 +139,14 @@ namespace RentaZo.DocConverters.XML.Tests
         public void LegacyFormatsAreImportedAndMigrated()
         {
             string binary = "bin-" + Guid.NewGuid().ToString("N"), xml = "xml-" + Guid.NewGuid().ToString("N");
+            string broken = "broken-" + Guid.NewGuid().ToString("N"), moved = "moved-" + Guid.NewGuid().ToString("N");
             try
             {
                 Legacy(binary).writeBinary();
+                // a format without a DTD, filed under another name than its own, whose own name holds a corrupt file
+                new XMLFilterConfiguration(broken, null).writeBinary();
+                File.Move(LegacyFolder + @"\" + broken + ".mxbf", LegacyFolder + @"\" + moved + ".mxbf");
+                File.WriteAllText(LegacyFolder + @"\" + broken + ".mxbf", "not a format");
                 string mxf = Path.Combine(Folder, "any.mxf");
                 Legacy(xml).writeXml(mxf);
 
@@ -169,6 +174,8 @@ namespace RentaZo.DocConverters.XML.Tests
             finally
             {
                 XMLFilterConfiguration.deleteConfiguration(binary);
+                XMLFilterConfiguration.deleteConfiguration(broken);
+                XMLFilterConfiguration.deleteConfiguration(moved);
             }
         }
 

@@ -1,5 +1,5 @@
 using System;
-using System.Text;
+using System.Collections;
 using System.Xml;
 using System.Collections.Generic;
 using RentaZo.Common;
@@ -8,318 +8,352 @@ using RentaZo.DocConverters.XML;
 namespace RentaZo.DocConverters.XML
 {
 	/// <summary>
-	/// Summary description for XmlAttribute.
-  /// Contains 3 types of informations...
-  /// It contains the info nontranslatble attribute with its setting...
-  /// A normal attribute with its settings
-  /// A tranlsatable attribute  with its seting.
-  /// Translatability may also depend on attribute name-value pairs present on the tag.
-	/// </summary>
+	/// This version supports the tag attributes configs.
+  /// 
+  /// Tag has list of attributes and has specific properties.
+  /// </summary>
+  
   [Serializable]
-	public class XmlAttribute_v2
+	public class XmlTag_v2
 	{
-	  private const string Tag_Attribute = "Attribute";
+	  private const string Tag_Tag = "Tag";
 	  private const string Att_Name = "name";
-	  private const string Att_Translatable = "translatable";
-	  private const string Att_Required = "required";
-	  private const string Att_Filtered = "filtered";
-	  private const string Att_Context = "context";
-    private const string Att_Comment = "comment";
-	  private const string Att_NonTransType = "nontranstype";
-	  private const string Tag_NonTransSpecificValues = "NonTransSpecificValues";
-	  private const string Tag_NonTransSpecificValue = "NonTransSpecificValue";
-	  private const string Att_Value = "value";
+	  private const string Att_Placeholder = "placeholder";
+	  private const string Att_Inline = "inline";
+	  private const string Att_IsContext = "iscontxt";
+	  private const string Att_NonTranslated = "nontranslated";
+	  private const string Att_WSHandling = "wshandling";
 	  private const string Val_Yes = "yes";
 	  private const string Val_No = "no";
+	  private const string Tag_Attributes = "Attributes";
+    private const string Att_IsComment = "iscomment";
+    private const string Att_BreakSegmentAfterTag = "breaksegmentaftertag";
+    private const string Att_TreatAsSegmentPartBreak = "treatassegmentpartbreak";
+    private const string Att_HideTranslatableAttsInDynamicNontransCase = "hidetranslatableattsindynamicnontranscase";
 
-    private const string Tag_TranslatabilityConditions = "TranslatabilityConditions";
-    private const string Tag_TranslatabilityCondition = "TranslatabilityCondition";
-    [Serializable]
-    private struct TranslatabilityCondition
+    public bool TreatAsSegmentPart
     {
-      public string attname;
-      public string attval;
+      get { return this.treatAsSegmentPart; } set { this.treatAsSegmentPart = value; }
     }
 
+    public SegmentBreakType BreakSegmentAfterTagType
+    {
+      set { this.breakSegmentAfterTag = value; }
+    }
 
-	  // general
-	  private string name;
-	  private bool required = false;
-    private bool filtered = false;
-    private AttributeContextCommentType context = AttributeContextCommentType.None;
-    private AttributeContextCommentType comment = AttributeContextCommentType.None;
+    public enum SegmentBreakType
+    {
+      none = 0,
+      BreakAfterOpenTag,
+      BreakAfterCloseTag,
+      BreakAfterAnyTag
+    }
+
+    private string name = "";
+    private bool inline = false;
+    private bool nontrans = false;
+    private bool placeholder = false;
+    private WSHandlingType wshandling = WSHandlingType.Inherit;
+    private bool isContextID = false;
+    private bool isComment = false;
+    private bool treatAsSegmentPart = false;
+    private SegmentBreakType breakSegmentAfterTag = SegmentBreakType.none;
+	  private ArrayList attributes = new ArrayList();
+    private bool hideTranslatableAttsInDynamicNontransCase = true;
+	  //Max 16 occurences are remembered!
+	  private int[,] occurences = new int[16,2]; // each of its 16 indexes contain a {beginning, end} tuple denoting all the occurences of the tag within the document.
+
+    #region properties
+
+    public XmlTag_v2(string name)
+		{
+			this.name=name;
+		}
+		//Copy constructor
+		public XmlTag_v2(XmlTag_v2 t)
+		{
+			attributes.Clear();
+			foreach(XmlAttribute_v2 a in t.attributes) attributes.Add(new XmlAttribute_v2(a));
+			this.inline = t.inline;
+			this.isContextID = t.isContextID;
+      this.isComment = t.isComment;
+			this.name = t.name;
+			this.nontrans = t.nontrans;
+			this.wshandling = t.wshandling;
+      this.breakSegmentAfterTag = t.breakSegmentAfterTag;
+      this.placeholder = t.placeholder;
+      this.treatAsSegmentPart = t.treatAsSegmentPart;
+      this.hideTranslatableAttsInDynamicNontransCase = t.hideTranslatableAttsInDynamicNontransCase;
+		}
+
+		public string Name { 
+			get{return name;}
+		}
+
+		public bool Inline
+		{
+			get{return inline;}
+			set{inline=value;}
+		}
+
+    public bool HideTranslatableAttsInDynamicNontransCase
+    {
+      get { return hideTranslatableAttsInDynamicNontransCase; }
+      set { hideTranslatableAttsInDynamicNontransCase = value; }
+    }
+
+    public bool Placeholder
+    {
+      get { return placeholder; }
+      set { placeholder = value; }
+    }
+
+    public bool NonTranslated
+    {
+      get{return nontrans;}
+      set{nontrans=value;}
+    }
     
-    // translatable att
-	  private AttributeTranslatabilityType translatable = AttributeTranslatabilityType.no;
+    public WSHandlingType WSHandling
+    {
+      get{return wshandling;}
+      set{wshandling=value;}
+    }
 
-	  // nontrans specific
-	  private AttributeNontranslatebleTypeForTag nontranstype = AttributeNontranslatebleTypeForTag.None;
+    public bool IsComment
+    {
+    	set { isComment = value; }
+    	get { return isComment; }
+    }
+    public bool IsContextID
+    {
+      set {isContextID=value;}
+      get {return isContextID;} 
+    }
 
-    // for prefiltering: atts translatable or excluded based on other att value?
-	  private List<XmlAttribute_v2.TranslatabilityCondition> translatabilityConditions = new List<XmlAttribute_v2.TranslatabilityCondition>();
-    private List<string> specifiedValues = new List<string>();
-	  #region interface
-	  public XmlAttribute_v2(string name)
-	  {
-	    this.name=name;
+    #endregion properties
+    public void AddAttributes(params string[] attributenames)
+	  { // so attributes are added but not removed
+	    for (int i=0; i<attributenames.Length; i++)
+	      {
+	        bool found = false;
+	        foreach(XmlAttribute_v2 att in attributes ) if(att.Name==attributenames[i]) found=true;
+	        if (!found) attributes.Add(new XmlAttribute_v2(attributenames[i]));
+	      }
 	  }
-
-    /// <summary>
-    /// Copy constructor
-    /// </summary>
-    /// <param name="a"></param>
-    public XmlAttribute_v2(XmlAttribute_v2 a)
-    {
-      this.context = a.context;
-      this.comment = a.comment;
-      this.filtered = a.filtered;
-      this.name= a.name;
-      this.nontranstype= a.nontranstype;
-      this.required= a.required;
-      this.specifiedValues.Clear();foreach (string val in a.specifiedValues) this.specifiedValues.Add( val);
-      translatable= a.translatable;
-      this.translatabilityConditions.Clear();foreach(XmlAttribute_v2.TranslatabilityCondition th in a.translatabilityConditions) { XmlAttribute_v2.TranslatabilityCondition t = new XmlAttribute_v2.TranslatabilityCondition(); t.attval = th.attval; t.attname = th.attname; this.translatabilityConditions.Add(t);}
-    }
-
-    public string Name
+    public void AddOccurence(int beginline, int endline)
 	  {
-	    get{return this.name;}
-	  }
-	  // att props
-    public AttributeTranslatabilityType Translatable
-	  {
-	    get{return this.translatable;}
-	    set{translatable=value;}
-	  }
-
-    public bool Required
-    {
-      get{return this.required;}
-      set{required=value;}
-    }
-
-    public bool Filtered
-    {
-      get { return this.filtered; }
-      set { filtered = value; }
-    }
-
-    public AttributeContextCommentType ContextType
-    {
-      get { return context; }
-      set { context = value; }
-    }
-    public AttributeContextCommentType CommentType
-    {
-      get { return comment; }
-      set { comment = value; }
-    }
-    public AttributeNontranslatebleTypeForTag NonTransType
-    {
-      get {return nontranstype;}
-      set{nontranstype=value;}
-    }
-
-    public string[] NonTransValues
-    {
-      get
-      {
-        string[] ret = new string[specifiedValues.Count];
-        for(int i=0;i<specifiedValues.Count; i++) ret[i] = specifiedValues[i];
-        return ret;
-      }
-    }
-
-    public void SetNonTransValues( string[] values)
-    {
-      specifiedValues.Clear();
-      foreach(string v in values) if (!specifiedValues.Contains(v)) specifiedValues.Add(v);
-    }
-	  #endregion interface
-
-    internal string GetInfo()
-	  {
-	  string inf = "";
-	    if (translatable==AttributeTranslatabilityType.yes) inf+=RentaZoResourceManager.Instance.GetString(System.Reflection.Assembly.GetExecutingAssembly(), "XmlFormatConfiguratorForm.AbrevTranslatedAtt");
-	    if (required) {if(inf.Length!=0) inf+=";";inf+=RentaZoResourceManager.Instance.GetString(System.Reflection.Assembly.GetExecutingAssembly(), "XmlFormatConfiguratorForm.AbrevRequired");}
-      if (filtered) { if (inf.Length != 0) inf += ";"; inf += RentaZoResourceManager.Instance.GetString(System.Reflection.Assembly.GetExecutingAssembly(), "XmlFormatConfiguratorForm.AbrevFiltered"); }
-      switch (nontranstype)
+	    for(int i=0; i<16; i++) if(occurences[i,0]==0)
 	    {
-	    case AttributeNontranslatebleTypeForTag.NonTransIfNotSpecified: if(inf.Length!=0) inf+=";";inf+=RentaZoResourceManager.Instance.GetString(System.Reflection.Assembly.GetExecutingAssembly(), "XmlFormatConfiguratorForm.AbrevListedTranslateAtt");break;
-	    case AttributeNontranslatebleTypeForTag.NonTransIfSpecified:if(inf.Length!=0) inf+=";";inf+=RentaZoResourceManager.Instance.GetString(System.Reflection.Assembly.GetExecutingAssembly(), "XmlFormatConfiguratorForm.AbrevListedNontranslateAtt");break;
+	      occurences[i,0]=beginline;
+	      occurences[i,1]=endline;
+        return;// only 1 occurence processed
 	    }
-	    switch (context)
+	  }
+    public void AddEndOccurence(int line)
+	  {
+	    for(int i=15; i>=0; i--) if(occurences[i,0]!=0 && occurences[i,1]==-1)
 	    {
-	      case AttributeContextCommentType.Content: if (inf.Length != 0) inf += ";"; inf += RentaZoResourceManager.Instance.GetString(System.Reflection.Assembly.GetExecutingAssembly(), "XmlFormatConfiguratorForm.AbrevContextForChildren"); break;
-	      case AttributeContextCommentType.ContentAndSibling: if (inf.Length != 0) inf += ";"; inf += RentaZoResourceManager.Instance.GetString(System.Reflection.Assembly.GetExecutingAssembly(), "XmlFormatConfiguratorForm.AbrevContextForSibling"); break;
+	      occurences[i,1]=line;
+        return;// only 1 occurence processed
 	    }
-      switch (comment)
-      {
-        case AttributeContextCommentType.Content: if (inf.Length != 0) inf += ";"; inf += RentaZoResourceManager.Instance.GetString(System.Reflection.Assembly.GetExecutingAssembly(), "XmlFormatConfiguratorForm.AbrevCommentForChildren"); break;
-        case AttributeContextCommentType.ContentAndSibling: if (inf.Length != 0) inf += ";"; inf += RentaZoResourceManager.Instance.GetString(System.Reflection.Assembly.GetExecutingAssembly(), "XmlFormatConfiguratorForm.AbrevCommentForSibling"); break;
-      }
-      return inf;
+	  }
+    public List<string> GetAttributeNames()
+	  {
+	    List<string> attributenames = new List<string>(); 
+	    foreach(XmlAttribute_v2 att in attributes)
+	      if(!attributenames.Contains(att.Name))
+	        attributenames.Add(att.Name);
+	    return attributenames;
+
+	  }
+    public XmlAttribute_v2 GetAttribute(string name)
+	  {
+	    foreach (XmlAttribute_v2 att in attributes) if (att.Name==name) return att;
+	    return null;
+
 	  }
 
+    internal void RemoveAttribute(string attname)
+    {
+      for(int i=attributes.Count-1; i>=0; i--) if((attributes[i] as XmlAttribute_v2).Name==attname) attributes.RemoveAt(i);
+    }
+    internal int GetOccurenceCount()
+	  {
+	    for(int i=0; i<occurences.Length/2; i++) if (occurences[i,0]==0) return i;
+	    return 16;
+	  }
+    internal int GetOccurenceStart(int idx) { return occurences[idx,0]; }
+    internal int GetOccurenceEnd(int idx) { return occurences[idx,1]; }
+    internal int GetSameOccurenceCount(int idx)
+	  {
+	    int count=0;
+	    for(int i=idx-1; i>=0; i--) if (occurences[i,0]==occurences[idx,0]) count++;
+	    return count;
+	  }
+    internal string GetInfo()//format with app consts.
+	  {
+	    string inf = "";
+	    inf += (inline)?RentaZoResourceManager.Instance.GetString(System.Reflection.Assembly.GetExecutingAssembly(), "XmlFormatConfiguratorForm.AbrevInline"):RentaZoResourceManager.Instance.GetString(System.Reflection.Assembly.GetExecutingAssembly(), "XmlFormatConfiguratorForm.AbrevStruct");
+      if (nontrans) inf+=";"+RentaZoResourceManager.Instance.GetString(System.Reflection.Assembly.GetExecutingAssembly(), "XmlFormatConfiguratorForm.AbrevNonTrans");
+      if (placeholder) inf+=";"+RentaZoResourceManager.Instance.GetString(System.Reflection.Assembly.GetExecutingAssembly(), "XmlFormatConfiguratorForm.AbrevPlaceholder");
+      inf+=";";
+      switch(wshandling)
+	    {
+	    case WSHandlingType.Inherit: inf+=RentaZoResourceManager.Instance.GetString(System.Reflection.Assembly.GetExecutingAssembly(), "XmlFormatConfiguratorForm.AbrevInherit"); break;
+	    case WSHandlingType.Normalize: inf+=RentaZoResourceManager.Instance.GetString(System.Reflection.Assembly.GetExecutingAssembly(), "XmlFormatConfiguratorForm.AbrevNormalize"); break;
+	    case WSHandlingType.Preserve: inf+=RentaZoResourceManager.Instance.GetString(System.Reflection.Assembly.GetExecutingAssembly(), "XmlFormatConfiguratorForm.AbrevPreserve"); break;
+	    }
+      if (isContextID) inf+=";"+RentaZoResourceManager.Instance.GetString(System.Reflection.Assembly.GetExecutingAssembly(), "XmlFormatConfiguratorForm.AbrevContext");
+      if (isComment) inf += ";" + RentaZoResourceManager.Instance.GetString(System.Reflection.Assembly.GetExecutingAssembly(), "XmlFormatConfiguratorForm.AbrevComment");
+	    return inf;
+	  }
+    internal string GetInfo(string attname)
+	  {
+	    foreach(XmlAttribute_v2 att in attributes) if (att.Name==attname) return att.GetInfo();
+      return "";
+	  }
 	  #region xml save load
     internal void Save(XmlTextWriter config)
 		{
-			config.WriteStartElement(Tag_Attribute);
+			config.WriteStartElement(Tag_Tag);
 			config.WriteAttributeString(Att_Name, name);
-			config.WriteAttributeString(Att_Translatable, translatable.ToString());
-			config.WriteAttributeString(Att_Required,(required)?Val_Yes:Val_No);
-      config.WriteAttributeString(Att_Filtered, (filtered) ? Val_Yes : Val_No);
-			config.WriteAttributeString(Att_Context, context.ToString());
-      config.WriteAttributeString(Att_Comment, comment.ToString());
-			config.WriteAttributeString(Att_NonTransType, nontranstype.ToString());
-			config.WriteStartElement(Tag_NonTransSpecificValues);
-			foreach(string val in specifiedValues)
-			{
-				config.WriteStartElement(Tag_NonTransSpecificValue);
-				config.WriteAttributeString(Att_Value, val);
-				config.WriteEndElement();
-			}
+			config.WriteAttributeString(Att_Inline, (inline)?Val_Yes:Val_No);
+			config.WriteAttributeString(Att_Placeholder,(placeholder)?Val_Yes:Val_No);
+			config.WriteAttributeString(Att_IsContext, (isContextID)?Val_Yes:Val_No);
+      config.WriteAttributeString(Att_IsComment, (isComment) ? Val_Yes : Val_No);
+			config.WriteAttributeString(Att_NonTranslated, (nontrans)?Val_Yes:Val_No);
+			config.WriteAttributeString(Att_WSHandling, this.wshandling.ToString());
+      config.WriteAttributeString(Att_BreakSegmentAfterTag, breakSegmentAfterTag.ToString());
+      config.WriteAttributeString(Att_TreatAsSegmentPartBreak, treatAsSegmentPart?Val_Yes:Val_No);
+      config.WriteAttributeString(Att_HideTranslatableAttsInDynamicNontransCase, hideTranslatableAttsInDynamicNontransCase ? Val_Yes : Val_No);
+			config.WriteStartElement(Tag_Attributes);
+			foreach(XmlAttribute_v2 attribute in attributes)
+				attribute.Save(config);
 			config.WriteFullEndElement();
-
-      config.WriteStartElement(Tag_TranslatabilityConditions);
-      foreach (XmlAttribute_v2.TranslatabilityCondition cond in translatabilityConditions)
-      {
-        config.WriteStartElement(Tag_TranslatabilityCondition);
-        config.WriteAttributeString(Att_Name,cond.attname);
-        config.WriteAttributeString(Att_Value, cond.attval);
-        config.WriteEndElement();
-      }
-      config.WriteFullEndElement();
-
 			config.WriteFullEndElement();
 		}
     
-    internal static XmlAttribute_v2 Load(XmlTextReader config, XmlFilterConfiguration_v2.XmlConfigVersion detectedversion)
+    internal static XmlTag_v2 Load(XmlTextReader config, XmlFilterConfiguration_v2.XmlConfigVersion detectedversion)
 		{
-		  if (config.NodeType != XmlNodeType.Element || config.Name != Tag_Attribute) return null;
-		  if (!config.MoveToAttribute(Att_Name)) return null;
-			XmlAttribute_v2 xa = new XmlAttribute_v2(config.Value);
-		  if (!config.MoveToAttribute(Att_Translatable)) return null;
-		  switch(config.Value)
-		  {
-		  case Val_Yes: xa.translatable=AttributeTranslatabilityType.yes;break;
-		  case Val_No: xa.translatable=AttributeTranslatabilityType.no;break;
-      case "TranslatableIfAttNameValueNotPresent": xa.translatable = AttributeTranslatabilityType.TranslatableIfAttNameValueNotPresent; break;
-      case "TranslatableIfAttNameValuePresent": xa.translatable = AttributeTranslatabilityType.TranslatableIfAttNameValuePresent; break;
-		  default: return null;
-		  }
-		  if (!config.MoveToAttribute(Att_Required)) return null;
-      xa.required = (config.Value == Val_Yes);
-      if (!config.MoveToAttribute(Att_Filtered)) return null;
-      xa.filtered = (config.Value == Val_Yes);
-      if (!config.MoveToAttribute(Att_Context)) return null;
-		  switch(config.Value)
-		  {
-		    case "None": xa.context=AttributeContextCommentType.None;break;
-		    case "Content": xa.context=AttributeContextCommentType.Content;break;
-		    case "ContentAndSibling": xa.context=AttributeContextCommentType.ContentAndSibling;break;
-		    default: return null;
-		  }
-      if (!config.MoveToAttribute(Att_Comment)) xa.comment = AttributeContextCommentType.None;
+      if (config.NodeType != XmlNodeType.Element || config.Name != Tag_Tag) return null;
+      if (!config.MoveToAttribute(Att_Name)) return null;
+			XmlTag_v2 xt = new XmlTag_v2(config.Value);
+      if (!config.MoveToAttribute(Att_Inline)) return null;
+      xt.inline = (config.Value==Val_Yes);
+      if (!config.MoveToAttribute(Att_Placeholder)) return null;
+      xt.placeholder = (config.Value == Val_Yes);
+      if (!config.MoveToAttribute(Att_IsContext)) return null;
+      xt.isContextID =(config.Value==Val_Yes);
+      if (!config.MoveToAttribute(Att_IsComment)) { xt.isComment = false; }
+      else { xt.isComment = (config.Value == Val_Yes); }
+      if (!config.MoveToAttribute(Att_NonTranslated)) return null;
+      xt.nontrans =(config.Value==Val_Yes);
+      if (!config.MoveToAttribute(Att_WSHandling)) return null;
+      switch(config.Value)
+	    {
+	    case "Inherit": xt.wshandling=WSHandlingType.Inherit;break;
+	    case "Preserve": xt.wshandling=WSHandlingType.Preserve;break;
+	    case "Normalize": xt.wshandling=WSHandlingType.Normalize;break;
+	    }
+      if (!config.MoveToAttribute(Att_BreakSegmentAfterTag)) 
+          xt.breakSegmentAfterTag = SegmentBreakType.none;
       else
-		  switch(config.Value)
-		  {
-		  case "None": xa.comment=AttributeContextCommentType.None;break;
-		  case "Content": xa.comment=AttributeContextCommentType.Content;break;
-		  case "ContentAndSibling": xa.comment=AttributeContextCommentType.ContentAndSibling;break;
-		  default: return null;
-		  }
-		  if (!config.MoveToAttribute(Att_NonTransType)) return null;
-		  switch(config.Value)
-		  {
-		  case "None": xa.nontranstype=AttributeNontranslatebleTypeForTag.None;break;
-		  case "NonTransIfSpecified": xa.nontranstype=AttributeNontranslatebleTypeForTag.NonTransIfSpecified;break;
-		  case "NonTransIfNotSpecified": xa.nontranstype=AttributeNontranslatebleTypeForTag.NonTransIfNotSpecified;break;
-		  }
-		  if (!config.ReadToFollowing(Tag_NonTransSpecificValues)) return null;
-		  config.Read();
-		  while(config.Name != Tag_NonTransSpecificValues && !config.EOF)
-		  {
-		    if (config.Name!=Tag_NonTransSpecificValue) return null;
-		    if (!config.MoveToAttribute(Att_Value)) return null;
-        xa.specifiedValues.Add(config.Value);
-		    config.Read();
-		  }
-		  config.ReadEndElement();//NonTranslatableSpecific
-
-      // optional part: TranslatabilityConditions
-      
-      if (config.Name == Tag_TranslatabilityConditions)
-      {
-        config.Read();
-        xa.translatabilityConditions.Clear();
-        while (config.Name == Tag_TranslatabilityCondition)
+        switch (config.Value)
         {
-          XmlAttribute_v2.TranslatabilityCondition catv = new XmlAttribute_v2.TranslatabilityCondition();
-          if (!config.MoveToAttribute(Att_Name)) return null;
-          catv.attname = config.Value;
-          if (!config.MoveToAttribute(Att_Value)) return null;
-          catv.attval = config.Value;
-          xa.translatabilityConditions.Add(catv);
-          config.Read();
+          case "none": xt.breakSegmentAfterTag = SegmentBreakType.none; break;
+          case "BreakAfterOpenTag": xt.breakSegmentAfterTag = SegmentBreakType.BreakAfterOpenTag; break;
+          case "BreakAfterCloseTag": xt.breakSegmentAfterTag = SegmentBreakType.BreakAfterCloseTag; break;
+          case "BreakAfterAnyTag": xt.breakSegmentAfterTag = SegmentBreakType.BreakAfterAnyTag; break;
         }
-        config.ReadEndElement();
+      if (!config.MoveToAttribute(Att_TreatAsSegmentPartBreak))
+      {
+        xt.treatAsSegmentPart = false;
+      }
+      else
+      {
+        xt.treatAsSegmentPart = config.Value == Val_Yes;
+      }
+      if (config.MoveToAttribute(Att_HideTranslatableAttsInDynamicNontransCase))
+      {
+        xt.hideTranslatableAttsInDynamicNontransCase = config.Value == Val_Yes;
       }
 
-      while (config.Name != Tag_Attribute && !config.EOF) config.Read(); //go behind stopped by new version or something occuring earlier e.g. TranslatabilityConditions
-
-	    config.ReadEndElement();
-	    return xa;
+      if (!config.ReadToFollowing(Tag_Attributes)) return null;
+      config.Read();
+      while(config.Name != Tag_Attributes && !config.EOF)
+      {
+        XmlAttribute_v2 xa = XmlAttribute_v2.Load(config, detectedversion);
+        if (xa == null) return null;
+        xt.attributes.Add(xa);
+      }
+      config.ReadEndElement();
+      config.ReadEndElement();
+			return xt;
 		}
+	  #endregion xml save load
+	  public void AddAttribute(XmlAttribute_v2 aa)
+	  { 
+	    foreach(XmlAttribute_v2 att in attributes) if(att.Name == aa.Name) return;
+	    attributes.Add(aa);
+	  }
 
-	  internal bool HasContextOrCommentSettings
+    public bool IsNonTranslatable(ITag tag)
+	  {
+	    if (this.NonTranslated) return this.NonTranslated;
+
+	    var ntattValues = new List<string>();
+	    foreach(XmlAttribute_v2 a in attributes)
+	    {
+	      string attval = null;
+	      foreach(Attr att in tag.Attributes) if (att.Name == a.Name) attval= att.Value;
+	      if (attval!=null) // found in the xml tag!
+	        switch(a.NonTransType)
+	        {
+	        case AttributeNontranslatebleTypeForTag.NonTransIfNotSpecified:
+	          ntattValues.Clear();
+	          ntattValues.AddRange(a.NonTransValues);
+	          if (!ntattValues.Contains(attval)) return true;
+	          break;
+	        case AttributeNontranslatebleTypeForTag.NonTransIfSpecified:
+	          ntattValues.Clear();
+	          ntattValues.AddRange(a.NonTransValues);
+	          if (ntattValues.Contains(attval)) return true;
+	          break;
+	        }
+	    }
+
+	    return false;
+	  }
+
+    internal bool HasContextOrCommentSettings
 	  {
 	    get
 	    {
-	      if (this.context == AttributeContextCommentType.Content ||
-	          this.context == AttributeContextCommentType.ContentAndSibling ||
-	          this.comment == AttributeContextCommentType.Content ||
-	          this.comment == AttributeContextCommentType.ContentAndSibling) 
-            return true;
+	      if(inline==true) return false;
+        // context
+	      if(isContextID) return true;
+        if (isComment) return true;
+
+	      foreach (XmlAttribute_v2 a in attributes)
+	        if (a.HasContextOrCommentSettings)
+	          return true;
 	      return false;
 	    }
 	  }
 
-	  #endregion xml save load
-
-    /// <summary>
-    /// attribute is already accepted to be translatable
-    /// 
-    /// but consider the att name-value filtering!
-    /// 
-    /// </summary>
-    /// <param name="tag"></param>
-    /// <returns></returns>
-    public bool IsTranslatable(ITag tag)
+    public bool BreakSegmentAfterTag(ITag tag)
 	  {
-	    if (this.translatable == AttributeTranslatabilityType.yes) return true;
-	    if (this.translatable == AttributeTranslatabilityType.no) return false;
-      // see the cond:
-      if (this.translatable == AttributeTranslatabilityType.TranslatableIfAttNameValuePresent)
-      { // apparently if you take matching attnames instead of values  you should make it strict, because you cant make OR on the name and the val...
-        foreach (Attr attr in tag.Attributes)
-          foreach (XmlAttribute_v2.TranslatabilityCondition cond in translatabilityConditions)
-            if (cond.attname == attr.Name && cond.attval == attr.Value)
-              return true;
-        return false;
-      }
-      if (this.translatable == AttributeTranslatabilityType.TranslatableIfAttNameValueNotPresent)
-      {
-        foreach (Attr attr in tag.Attributes)
-          foreach (XmlAttribute_v2.TranslatabilityCondition cond in translatabilityConditions)
-            if (cond.attname == attr.Name && cond.attval == attr.Value)
-              return false;
-        return true;
-      }
-	    throw new Exception("This should be unreachable code!");
-      
+	    if (this.breakSegmentAfterTag==SegmentBreakType.none) return false;
+	    if (this.breakSegmentAfterTag == SegmentBreakType.BreakAfterAnyTag) return true;
+	    if (this.breakSegmentAfterTag == SegmentBreakType.BreakAfterCloseTag && tag.Type!=ITagType.OpenTag) return true;
+	    if (this.breakSegmentAfterTag == SegmentBreakType.BreakAfterOpenTag && tag.Type != ITagType.CloseTag) return true;
+	    return false;
 	  }
 
-
+    internal int AttributeCount
+    {
+      get { return attributes.Count; }
+    }
   }
 }

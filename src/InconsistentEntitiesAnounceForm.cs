@@ -29,25 +29,25 @@ namespace RentaZo.DocConverters.XML {
             Hashtable chars = new Hashtable();
             ArrayList names;
             foreach (XmlEntity_v2 v in entlist) {
-                if (!chars.ContainsKey((Int32)v.Character)) {
+                if (!chars.ContainsKey(v.Character)) {
                     names = new ArrayList();
                     names.Add(v.Name);
-                    chars.Add((Int32)v.Character, names);
+                    chars.Add(v.Character, names);
                 } else {
-                    (chars[(Int32)v.Character] as ArrayList).Add(v.Name);
+                    (chars[v.Character] as ArrayList).Add(v.Name);
                 }
             }
-            ArrayList names1;
-            string[] text1;
+            ArrayList charNames;
+            string[] row;
             foreach (DictionaryEntry charpair in chars) {
-                names1 = (charpair.Value as ArrayList);
+                charNames = (charpair.Value as ArrayList);
                 // Rows follow Hashtable order, not list order. Code 8596 with names harr and xharr
                 // gives the columns: the character, "8596" and "&harr; &xharr; ".
-                text1 = new string[] { ((char)(Int32) charpair.Key).ToString(), charpair.Key.ToString(), ""};
-                for (int i= 0; i < names1.Count; i++)
-                    text1[2] = text1[2] + "&" + names1[i] + "; ";
+                row = new string[] { ((char)(Int32) charpair.Key).ToString(), charpair.Key.ToString(), ""};
+                for (int i= 0; i < charNames.Count; i++)
+                    row[2] = row[2] + "&" + charNames[i] + "; ";
 
-                lvEntities.Items.Add(new ListViewItem(text1));
+                lvEntities.Items.Add(new ListViewItem(row));
 
             }
         }

@@ -29,13 +29,13 @@ namespace RentaZo.DocConverters.XML
             this.path = path;
 
             string enc = RentaZoXmlReader.DetermineEncoding(path, false);
-            Encoding etnc;
+            Encoding encoding;
             if (enc != null)
-                etnc = Encoding.GetEncoding(enc);
+                encoding = Encoding.GetEncoding(enc);
             else
-                etnc = Encoding.UTF8;
+                encoding = Encoding.UTF8;
 
-            using (StreamReader sr = new StreamReader(path, etnc, true))
+            using (StreamReader sr = new StreamReader(path, encoding, true))
             {
                 sr.Read();
                 encodingKey = sr.CurrentEncoding.CodePage;

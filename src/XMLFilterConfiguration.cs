@@ -355,114 +355,114 @@ namespace RentaZo.DocConverters.XML
 
 		public int getEntity(string name)
 		{
-			int in16i = elHandled.getEntity(name);
+			int code = elHandled.getEntity(name);
 			
-            if ( in16i == -1 )
+            if ( code == -1 )
             {
                 for ( int indx = 0; indx < entitygroupes.Count; indx++ )
                 {
                     switch ( (int)entitygroupes[indx] )
                     {
                         case /* XMLPredefined */ 0 :
-                            in16i = XMLPredefined.getEntity(name);
-                            if ( in16i != -1 )
-                                return in16i;
+                            code = XMLPredefined.getEntity(name);
+                            if ( code != -1 )
+                                return code;
                             break;
 
                         case /* HTMLSymbol */ 1 :
-                            in16i = RentaZo.DocConverters.XML.EntityGroupes.HTMLSymbol.getEntity(name);
-                            if ( in16i != -1 )
-                                return in16i;
+                            code = RentaZo.DocConverters.XML.EntityGroupes.HTMLSymbol.getEntity(name);
+                            if ( code != -1 )
+                                return code;
                             break;
 
                         case /* HTMLSpecial */ 2 :
-                            in16i = RentaZo.DocConverters.XML.EntityGroupes.HTMLSpecial.getEntity(name);
-                            if ( in16i != -1 )
-                                return in16i;
+                            code = RentaZo.DocConverters.XML.EntityGroupes.HTMLSpecial.getEntity(name);
+                            if ( code != -1 )
+                                return code;
                             break;
 
                         case /* HTMLLatin1 */ 3 :
-                            in16i = RentaZo.DocConverters.XML.EntityGroupes.HTMLLatin1.getEntity(name);
-                            if ( in16i != -1 )
-                                return in16i;
+                            code = RentaZo.DocConverters.XML.EntityGroupes.HTMLLatin1.getEntity(name);
+                            if ( code != -1 )
+                                return code;
                             break;
 
                         case /* ISOAMSAArrows */ 4 :
-                            in16i = RentaZo.DocConverters.XML.EntityGroupes.ISOAMSAArrows.getEntity(name);
-                            if ( in16i != -1 )
-                                return in16i;
+                            code = RentaZo.DocConverters.XML.EntityGroupes.ISOAMSAArrows.getEntity(name);
+                            if ( code != -1 )
+                                return code;
                             break;
 
                         case /* ISOAMSBBinaryOperators */ 5 :
-                            in16i = RentaZo.DocConverters.XML.EntityGroupes.ISOAMSBBinaryOperators.getEntity(name);
-                            if ( in16i != -1 )
-                                return in16i;
+                            code = RentaZo.DocConverters.XML.EntityGroupes.ISOAMSBBinaryOperators.getEntity(name);
+                            if ( code != -1 )
+                                return code;
                             break;
 
                         case /* ISOAMSCDelimiters */ 6 :
-                            in16i = RentaZo.DocConverters.XML.EntityGroupes.ISOAMSCDelimiters.getEntity(name);
-                            if ( in16i != -1 )
-                                return in16i;
+                            code = RentaZo.DocConverters.XML.EntityGroupes.ISOAMSCDelimiters.getEntity(name);
+                            if ( code != -1 )
+                                return code;
                             break;
 
                         case /* ISOAMSNNegatedRelations */ 7 :
-                            in16i = RentaZo.DocConverters.XML.EntityGroupes.ISOAMSNNegatedRelations.getEntity(name);
-                            if ( in16i != -1 )
-                                return in16i;
+                            code = RentaZo.DocConverters.XML.EntityGroupes.ISOAMSNNegatedRelations.getEntity(name);
+                            if ( code != -1 )
+                                return code;
                             break;
 
                         case /* ISOAMSOOrdinary */ 8 :
-                            in16i = RentaZo.DocConverters.XML.EntityGroupes.ISOAMSOOrdinary.getEntity(name);
-                            if ( in16i != -1 )
-                                return in16i;
+                            code = RentaZo.DocConverters.XML.EntityGroupes.ISOAMSOOrdinary.getEntity(name);
+                            if ( code != -1 )
+                                return code;
                             break;
 
                         case /* ISOAMSRRelations */ 9 :
-                            in16i = RentaZo.DocConverters.XML.EntityGroupes.ISOAMSRRelations.getEntity(name);
-                            if ( in16i != -1 )
-                                return in16i;
+                            code = RentaZo.DocConverters.XML.EntityGroupes.ISOAMSRRelations.getEntity(name);
+                            if ( code != -1 )
+                                return code;
                             break;
 
                         case /* ISOTECH */ 10 :
-                            in16i = RentaZo.DocConverters.XML.EntityGroupes.ISOTECH.getEntity(name);
-                            if ( in16i != -1 )
-                                return in16i;
+                            code = RentaZo.DocConverters.XML.EntityGroupes.ISOTECH.getEntity(name);
+                            if ( code != -1 )
+                                return code;
                             break;
 
                         case /* ISOPUB */ 11 :
-                            in16i = RentaZo.DocConverters.XML.EntityGroupes.ISOPUB.getEntity(name);
-                            if ( in16i != -1 )
-                                return in16i;
+                            code = RentaZo.DocConverters.XML.EntityGroupes.ISOPUB.getEntity(name);
+                            if ( code != -1 )
+                                return code;
                             break;
 
                         case /* ISODIA */ 12 :
-                            in16i = RentaZo.DocConverters.XML.EntityGroupes.ISODIA.getEntity(name);
-                            if ( in16i != -1 )
-                                return in16i;
+                            code = RentaZo.DocConverters.XML.EntityGroupes.ISODIA.getEntity(name);
+                            if ( code != -1 )
+                                return code;
                             break;
 
                         case /* ISONUM */ 13 :
-                            in16i = RentaZo.DocConverters.XML.EntityGroupes.ISONUM.getEntity(name);
-                            if ( in16i != -1 )
-                                return in16i;
+                            code = RentaZo.DocConverters.XML.EntityGroupes.ISONUM.getEntity(name);
+                            if ( code != -1 )
+                                return code;
                             break;
 
                         case /* MMLALIAS */ 14 :
-                            in16i = RentaZo.DocConverters.XML.EntityGroupes.MMLALIAS.getEntity(name);
-                            if ( in16i != -1 )
-                                return in16i;
+                            code = RentaZo.DocConverters.XML.EntityGroupes.MMLALIAS.getEntity(name);
+                            if ( code != -1 )
+                                return code;
                             break;
 
                         case /* MMLEXTRA */ 15 :
-                            in16i = RentaZo.DocConverters.XML.EntityGroupes.MMLEXTRA.getEntity(name);
-                            if ( in16i != -1 )
-                                return in16i;
+                            code = RentaZo.DocConverters.XML.EntityGroupes.MMLEXTRA.getEntity(name);
+                            if ( code != -1 )
+                                return code;
                             break;
                     } // switch
                 } // for
             } // if
 
-			return in16i;
+			return code;
 		}
 		
 
@@ -830,12 +830,12 @@ namespace RentaZo.DocConverters.XML
 		
 		public override XmlITag[] GetInlineTagsInfo()
 		{
-			int def=0;
+			int inlineCount=0;
 			for(int i=0;i<tlHandled.getCount();i++)
-				if(tlHandled.getTag(i).getInline())def++;
+				if(tlHandled.getTag(i).getInline())inlineCount++;
 			
-			XmlITag[] list=new XmlITag[def];
-			def=0;
+			XmlITag[] list=new XmlITag[inlineCount];
+			inlineCount=0;
 			for(int i=0;i<tlHandled.getCount();i++)
 				if(tlHandled.getTag(i).getInline())
 			{
@@ -845,8 +845,8 @@ namespace RentaZo.DocConverters.XML
 				{
 					ats[j]=new XmlIAttribute(tag.getHandledAttribute(j).getName(),tag.getHandledAttribute(j).getRequired(),tag.getHandledAttribute(j).getTranslatable());
 				}
-				list[def]=new XmlITag(tag.getName(),tag.getPlaceholder(),ats);
-				def++;
+				list[inlineCount]=new XmlITag(tag.getName(),tag.getPlaceholder(),ats);
+				inlineCount++;
 			}
 			return list;
 		}

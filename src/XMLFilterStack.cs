@@ -234,19 +234,19 @@ namespace RentaZo.DocConverters.XML {
         /// true, if the content is the first tag body segment
         /// </returns>
         public bool SetContextForContent(string context) {
-            bool b = string.IsNullOrEmpty(Context);
+            bool first = string.IsNullOrEmpty(Context);
 
             if(stack.Count == 0)
                 baseContext = context;
             else
                 stack[stack.Count - 1].Context = context;
 
-            return b;
+            return first;
         }
 
         /// <returns>true, if the content is the first tag body segment</returns>
         public bool SetContextForContentAndSibling(string context) {
-            bool b = string.IsNullOrEmpty(Context);
+            bool first = string.IsNullOrEmpty(Context);
 
             if(stack.Count == 0)
                 baseContext = context;
@@ -258,7 +258,7 @@ namespace RentaZo.DocConverters.XML {
                 stack[stack.Count - 2].Context = context;
             }
 
-            return b;
+            return first;
         }
 
         public void AddCommentForContentAndSibling(string comment) {

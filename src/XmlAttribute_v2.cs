@@ -255,12 +255,12 @@ namespace RentaZo.DocConverters.XML
         xa.translatabilityConditions.Clear();
         while (config.Name == Tag_TranslatabilityCondition)
         {
-          XmlAttribute_v2.TranslatabilityCondition catv = new XmlAttribute_v2.TranslatabilityCondition();
+          XmlAttribute_v2.TranslatabilityCondition condition = new XmlAttribute_v2.TranslatabilityCondition();
           if (!config.MoveToAttribute(Att_Name)) return null;
-          catv.attname = config.Value;
+          condition.attname = config.Value;
           if (!config.MoveToAttribute(Att_Value)) return null;
-          catv.attval = config.Value;
-          xa.translatabilityConditions.Add(catv);
+          condition.attval = config.Value;
+          xa.translatabilityConditions.Add(condition);
           config.Read();
         }
         config.ReadEndElement();

@@ -325,7 +325,7 @@ namespace RentaZo.DocConverters.XML
             string filename, 
             System.Text.Encoding defenc,
             TaglistUpdateProcessForm tupf, 
-            long basprogress)
+            long baseprogress)
         {
             XmlTagList_v2 retval = new
                XmlTagList_v2();
@@ -353,7 +353,7 @@ namespace RentaZo.DocConverters.XML
 
                 while (!xmlReader.EOF && !tupf.IsCancelling)
                 {
-                    tupf.CurrentProgress = basprogress + xmlReader.Position;
+                    tupf.CurrentProgress = baseprogress + xmlReader.Position;
                     // These values describe the token before this Read, so ShouldBeInline can
                     // judge the text that leads up to the new tag.
                     beforeState = xmlReader.State;

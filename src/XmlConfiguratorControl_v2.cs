@@ -2926,14 +2926,12 @@ namespace RentaZo.DocConverters.XML
 
 		private void bgwReadTagLists_DoWork(object sender, DoWorkEventArgs e)
 		{
-			TaglistUpdateProcessForm progesshenhler = e.Argument as TaglistUpdateProcessForm;
-			config.ReadTagLists(progesshenhler);
+			config.ReadTagLists(e.Argument as TaglistUpdateProcessForm);
 		}
 
 		private void bgwReadEntityLists_DoWork(object sender, DoWorkEventArgs e)
 		{
-			TaglistUpdateProcessForm progesshenhler = e.Argument as TaglistUpdateProcessForm;
-			config.ReadEntityLists(progesshenhler);
+			config.ReadEntityLists(e.Argument as TaglistUpdateProcessForm);
 		}
     
 		/// <summary>

@@ -830,16 +830,16 @@ namespace RentaZo.DocConverters.XML
 				XmlFilterConfiguration_v2 cfg = Load(fi.FullName);
 				if (cfg != null)
 				{
-					bool um = false;
+					bool used = false;
 					foreach (XmlFilterConfiguration_v2 r in ret)
 					{
 						if (r.name == cfg.name )
 						{
-							um = true;
+							used = true;
 							break;
 						}
 					}
-					if (!um )
+					if (!used )
 						ret.Add(cfg);
 				}
 			}
@@ -1199,13 +1199,13 @@ namespace RentaZo.DocConverters.XML
 			List<string> stagnames = GetSampleFileTagNames();
 			List<string> htagnames = GetTagNames();
 
-			bool um = false;
+			bool changed = false;
 			foreach (string s in stagnames)
 			{
 				XmlTag_v2 acttag = null;
 				if (!htagnames.Contains(s))
 				{
-					um = true;
+					changed = true;
 
 					acttag = new XmlTag_v2(s);
 					acttag.Inline = GetInlineHeuristicForTag(acttag.Name);
@@ -1217,7 +1217,7 @@ namespace RentaZo.DocConverters.XML
 				PopulateAttributesFromSampleFiles(acttag);
 			}
 
-			if (um)
+			if (changed)
 			{
 				Dirty = true;
 				if (TagListChangedEvent != null)
@@ -1282,16 +1282,16 @@ namespace RentaZo.DocConverters.XML
 
 		internal void RemoveTag(string name)
 		{
-			bool um = false;
+			bool changed = false;
 			for (int i = handledTags.Count - 1; i >= 0; i--)
 			{
 				if ((handledTags[i] as XmlTag_v2).Name == name)
 				{
 					handledTags.RemoveAt(i);
-					um = true;
+					changed = true;
 				}
 			}
-			if (um)
+			if (changed)
 			{
 				Dirty = true;
 				if( TagListChangedEvent != null )
@@ -1418,7 +1418,7 @@ namespace RentaZo.DocConverters.XML
 
 		internal void PopulateEntityListFromSampleFiles()
 		{
-			bool um = false;
+			bool changed = false;
 
 			foreach (SampleFile sf in sampleFiles)
 			{
@@ -1432,11 +1432,11 @@ namespace RentaZo.DocConverters.XML
 				foreach (string s in eel)
 				{
 					handledEntities.Add(new XmlEntity_v2(s));
-					um = true;
+					changed = true;
 				}
 			}
 
-			if (um)
+			if (changed)
 			{
 				Dirty = true;
 				if (EntityListChangedEvenet != null)
@@ -1502,16 +1502,16 @@ namespace RentaZo.DocConverters.XML
 
 		internal void RemoveEntity(string name)
 		{
-			bool um = false;
+			bool changed = false;
 			for (int i = handledEntities.Count - 1; i >= 0; i--)
 			{
 				if ((handledEntities[i] as XmlEntity_v2).Name == name)
 				{
 					handledEntities.RemoveAt(i);
-					um = true;
+					changed = true;
 				}
 			}
-			if (um)
+			if (changed)
 			{
 				Dirty = true;
 				if( EntityListChangedEvenet != null )
@@ -1670,15 +1670,15 @@ namespace RentaZo.DocConverters.XML
 			}
 		}
 
-            public XmlEntity_v2 GetEntity(string p)
+            public XmlEntity_v2 GetEntity(string name)
             {
                 foreach (XmlEntity_v2 ent in handledEntities)
                 {
-                    if (ent.Name == p)
+                    if (ent.Name == name)
                         return new XmlEntity_v2(ent.Name, ent.Type, ent.Character);
                 }
 
-                XmlEntity_v2 ret = new XmlEntity_v2(p);
+                XmlEntity_v2 ret = new XmlEntity_v2(name);
                 ret.Type = EntityRepresentationType.RentaZoTag;
                 ret.Character = -1;
 
@@ -1687,11 +1687,11 @@ namespace RentaZo.DocConverters.XML
                 for (int i = 0; i < supportedEntityGroupes.Count; i++)
                 {
 
-                    XmlEntityGroupes enccount = (XmlEntityGroupes)supportedEntityGroupes[i];
-                    switch (enccount)
+                    XmlEntityGroupes group = (XmlEntityGroupes)supportedEntityGroupes[i];
+                    switch (group)
                     {
                         case XmlEntityGroupes.XMLPredefined:
-                            key = XMLPredefined.getEntity(p);
+                            key = XMLPredefined.getEntity(name);
                             if (key != -1)
                             {
                                 ret.Character = key;
@@ -1699,7 +1699,7 @@ namespace RentaZo.DocConverters.XML
                             }
                             break;
                         case XmlEntityGroupes.HTMLSymbol:
-                            key = HTMLSymbol.getEntity(p);
+                            key = HTMLSymbol.getEntity(name);
                             if (key != -1)
                             {
                                 ret.Character = key;
@@ -1707,7 +1707,7 @@ namespace RentaZo.DocConverters.XML
                             }
                             break;
                         case XmlEntityGroupes.HTMLSpecial:
-                            key = HTMLSpecial.getEntity(p);
+                            key = HTMLSpecial.getEntity(name);
                             if (key != -1)
                             {
                                 ret.Character = key;
@@ -1715,7 +1715,7 @@ namespace RentaZo.DocConverters.XML
                             }
                             break;
                         case XmlEntityGroupes.HTMLLatin1:
-                            key = HTMLLatin1.getEntity(p);
+                            key = HTMLLatin1.getEntity(name);
                             if (key != -1)
                             {
                                 ret.Character = key;
@@ -1723,7 +1723,7 @@ namespace RentaZo.DocConverters.XML
                             }
                             break;
                         case XmlEntityGroupes.ISOAMSAAddedMathSymbols_Arrows:
-                            key = ISOAMSAArrows.getEntity(p);
+                            key = ISOAMSAArrows.getEntity(name);
                             if (key != -1)
                             {
                                 ret.Character = key;
@@ -1731,7 +1731,7 @@ namespace RentaZo.DocConverters.XML
                             }
                             break;
                         case XmlEntityGroupes.ISOAMSBAddedMathSymbols_BinaryOperators:
-                            key = ISOAMSBBinaryOperators.getEntity(p);
+                            key = ISOAMSBBinaryOperators.getEntity(name);
                             if (key != -1)
                             {
                                 ret.Character = key;
@@ -1739,7 +1739,7 @@ namespace RentaZo.DocConverters.XML
                             }
                             break;
                         case XmlEntityGroupes.ISOAMSCAddedMathSymbols_Delimiters:
-                            key = ISOAMSCDelimiters.getEntity(p);
+                            key = ISOAMSCDelimiters.getEntity(name);
                             if (key != -1)
                             {
                                 ret.Character = key;
@@ -1747,7 +1747,7 @@ namespace RentaZo.DocConverters.XML
                             }
                             break;
                         case XmlEntityGroupes.ISOAMSNAddedMathSymbols_NegatedRelations:
-                            key = ISOAMSNNegatedRelations.getEntity(p);
+                            key = ISOAMSNNegatedRelations.getEntity(name);
                             if (key != -1)
                             {
                                 ret.Character = key;
@@ -1755,7 +1755,7 @@ namespace RentaZo.DocConverters.XML
                             }
                             break;
                         case XmlEntityGroupes.ISOAMSOAddedMathSymbols_Ordinary:
-                            key = ISOAMSOOrdinary.getEntity(p);
+                            key = ISOAMSOOrdinary.getEntity(name);
                             if (key != -1)
                             {
                                 ret.Character = key;
@@ -1763,7 +1763,7 @@ namespace RentaZo.DocConverters.XML
                             }
                             break;
                         case XmlEntityGroupes.ISOAMSRAddedMathSymbols_Relations:
-                            key = ISOAMSRRelations.getEntity(p);
+                            key = ISOAMSRRelations.getEntity(name);
                             if (key != -1)
                             {
                                 ret.Character = key;
@@ -1771,7 +1771,7 @@ namespace RentaZo.DocConverters.XML
                             }
                             break;
                         case XmlEntityGroupes.ISOTECHGeneralTechnical:
-                            key = ISOTECH.getEntity(p);
+                            key = ISOTECH.getEntity(name);
                             if (key != -1)
                             {
                                 ret.Character = key;
@@ -1779,7 +1779,7 @@ namespace RentaZo.DocConverters.XML
                             }
                             break;
                         case XmlEntityGroupes.ISOPUBPublishing:
-                            key = ISOPUB.getEntity(p);
+                            key = ISOPUB.getEntity(name);
                             if (key != -1)
                             {
                                 ret.Character = key;
@@ -1787,7 +1787,7 @@ namespace RentaZo.DocConverters.XML
                             }
                             break;
                         case XmlEntityGroupes.ISODIADiacriticalMarcs:
-                            key = ISODIA.getEntity(p);
+                            key = ISODIA.getEntity(name);
                             if (key != -1)
                             {
                                 ret.Character = key;
@@ -1795,7 +1795,7 @@ namespace RentaZo.DocConverters.XML
                             }
                             break;
                         case XmlEntityGroupes.ISONUMNumericAndLineDrawing:
-                            key = ISONUM.getEntity(p);
+                            key = ISONUM.getEntity(name);
                             if (key != -1)
                             {
                                 ret.Character = key;
@@ -1803,7 +1803,7 @@ namespace RentaZo.DocConverters.XML
                             }
                             break;
                         case XmlEntityGroupes.MMLALIASMathMLAliases:
-                            key = MMLALIAS.getEntity(p);
+                            key = MMLALIAS.getEntity(name);
                             if (key != -1)
                             {
                                 ret.Character = key;
@@ -1811,7 +1811,7 @@ namespace RentaZo.DocConverters.XML
                             }
                             break;
                         case XmlEntityGroupes.MMLEXTRAMathMLAdditions:
-                            key = MMLEXTRA.getEntity(p);
+                            key = MMLEXTRA.getEntity(name);
                             if (key != -1)
                             {
                                 ret.Character = key;
@@ -1841,8 +1841,8 @@ namespace RentaZo.DocConverters.XML
                 for (int i = 0; i < supportedEntityGroupes.Count; i++)
                 {
 
-                    XmlEntityGroupes enccount = (XmlEntityGroupes)supportedEntityGroupes[i];
-                    switch (enccount)
+                    XmlEntityGroupes group = (XmlEntityGroupes)supportedEntityGroupes[i];
+                    switch (group)
                     {
                         case XmlEntityGroupes.XMLPredefined:
                             key = XMLPredefined.getEntity(id);
@@ -1946,8 +1946,8 @@ namespace RentaZo.DocConverters.XML
                 for (int i = 0; i < supportedEntityGroupes.Count; i++)
                 {
 
-                    XmlEntityGroupes enccount = (XmlEntityGroupes)supportedEntityGroupes[i];
-                    switch (enccount)
+                    XmlEntityGroupes group = (XmlEntityGroupes)supportedEntityGroupes[i];
+                    switch (group)
                     {
                         case XmlEntityGroupes.XMLPredefined:
                             key = XMLPredefined.getEntity(id);

@@ -26,9 +26,9 @@ namespace RentaZo.DocConverters.XML.EntityGroupes
         public static string getEntity(int Value)
         {
 
-            string _new = Conversion.Hex(Value);
+            string charValue = Conversion.Hex(Value);
             for (int i = 0; i < values.Length; i++)
-                if (values[i].TrimStart('0') == _new)
+                if (values[i].TrimStart('0') == charValue)
                     return names[i];
             return null;
         }

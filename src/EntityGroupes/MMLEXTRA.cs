@@ -19,10 +19,10 @@ namespace RentaZo.DocConverters.XML.EntityGroupes
 
         public static string getEntity(int Value)
         {
-            string str = Conversion.Hex(Value);
+            string charValue = Conversion.Hex(Value);
             for (int i = 0; i < values.Length; i++)
             {
-                if (values[i].TrimStart('0') == str)
+                if (values[i].TrimStart('0') == charValue)
                 {
                     return names[i];
                 }

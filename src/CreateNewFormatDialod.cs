@@ -280,7 +280,7 @@ namespace RentaZo.DocConverters.XML
 
             // The selection only matters in copy mode. A scratch format with a fresh name enables
             // OK whatever row is selected.
-            if ((rbCopy.Checked))
+            if (rbCopy.Checked)
             {
                 if (listFormats.SelectedItems.Count <= 0)
                 {

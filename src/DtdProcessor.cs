@@ -141,9 +141,7 @@ namespace RentaZo.DocConverters.XML
                     // Adding or setting tag to taglist, depending on whether taglist had this tag or not
                     if (!string.IsNullOrEmpty(taglistName))
                     {
-                        XmlTag_v2 taglistElement = null;
-
-                        taglistElement = new XmlTag_v2(taglistName);
+                        XmlTag_v2 taglistElement = new XmlTag_v2(taglistName);
 
                         // (Taken from dtd spec:)
                         // Then (in any order), zero or more occurrences of attribute names with their possible values, 
@@ -376,7 +374,7 @@ namespace RentaZo.DocConverters.XML
         /// <returns></returns>
         bool IsValidStartingNameChar(char c)
         {        
-            int ic = (int)c;
+            int ic = c;
                 // a-z, A-Z, "_", ":", and long list of other characters
                 if (ic >= 65 && ic <= 90 ||
                     ic == 58 ||
@@ -598,7 +596,7 @@ namespace RentaZo.DocConverters.XML
         /// <returns></returns>
         bool IsValidInsideNameChar(char c)
         {
-            int ic = (int)c;
+            int ic = c;
             // '-', '.', '0' - '9', ':', letters, combining characters, digits and extenders
             return ic >= 45 && ic <= 46 || ic >= 48 && ic <= 58 || ic >= 65 && ic <= 90 || ic == 95 || ic >= 97 && ic <= 122 ||
                 ic == 183 || ic >= 192 && ic <= 214 || ic >= 216 && ic <= 246 || ic >= 248 && ic <= 305 || ic >= 308 && ic <= 318 ||

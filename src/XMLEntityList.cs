@@ -80,7 +80,7 @@ namespace RentaZo.DocConverters.XML
 				if (!alreadyInserted.Contains(en.cod) && en.cod >=0)
 					alreadyInserted.Add(en.cod);
 				else if (en.cod >= 0)
-					alreadyDone.Add((en.cod));
+					alreadyDone.Add(en.cod);
 			}
 
 			foreach (Object o in entities)

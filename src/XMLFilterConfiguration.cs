@@ -122,8 +122,7 @@ namespace RentaZo.DocConverters.XML
 		{
 		    string xmlFormatsDir = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\RentaZo\XML Formats";
             System.IO.DirectoryInfo xmlFormatsDirInfo = new System.IO.DirectoryInfo(xmlFormatsDir);
-			bool exists = xmlFormatsDirInfo.Exists;
-			if (!exists) 
+			if (!xmlFormatsDirInfo.Exists) 
 				xmlFormatsDirInfo.Create();	
 
 			string filename = xmlFormatsDir + @"\" + this.name + ".mxbf";
@@ -162,8 +161,7 @@ namespace RentaZo.DocConverters.XML
                 try
                 {
                     System.Runtime.Serialization.Formatters.Binary.BinaryFormatter f = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                    Object o = f.Deserialize(fStream);
-                    desConf = (XMLFilterConfiguration)o;
+                    desConf = (XMLFilterConfiguration)f.Deserialize(fStream);
                 }
                 catch (Exception)
                 {
@@ -187,8 +185,7 @@ namespace RentaZo.DocConverters.XML
                 try
                 {
                     System.Runtime.Serialization.Formatters.Binary.BinaryFormatter f = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                    Object o = f.Deserialize(fStream);
-                    desConf = (XMLFilterConfiguration)o;
+                    desConf = (XMLFilterConfiguration)f.Deserialize(fStream);
                 }
                 catch (Exception)
                 {

@@ -539,7 +539,7 @@ namespace RentaZo.DocConverters.XML
             for (int i = 0; i < atts.Count; i++)
             {
                 ((XMLAttribute)atts[i]).setTranslated(false);
-                addHandledAtt(((XMLAttribute)atts[i]));
+                addHandledAtt((XMLAttribute)atts[i]);
             }
         }
 

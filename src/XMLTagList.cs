@@ -70,8 +70,7 @@ namespace RentaZo.DocConverters.XML
 
             // First sighting of this name: the new tag's first occurrence slot holds the given
             // lines.
-            XMLTag t = new XMLTag(name, attributes, beginline, endline);
-            tags.Add(t);
+            tags.Add(new XMLTag(name, attributes, beginline, endline));
         }
 
         /// <summary>

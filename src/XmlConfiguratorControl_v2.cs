@@ -166,10 +166,8 @@ namespace RentaZo.DocConverters.XML
 			InitializeEntityGroupTags();
 			UpdateControlStates();
 
-			ListSorter tagSorter = new ListSorter();
-			ListSorter atrSorter = new ListSorter();
-			lstHandledTags.ListViewItemSorter = tagSorter;
-			lstAttributes.ListViewItemSorter = atrSorter;
+			lstHandledTags.ListViewItemSorter = new ListSorter();
+			lstAttributes.ListViewItemSorter = new ListSorter();
 
 			// Reset the dirty flag.
 			if (config != null)
@@ -195,10 +193,8 @@ namespace RentaZo.DocConverters.XML
 			InitializeEventHandlers();
 			InitializeEntityGroupTags();
 			UpdateControlStates();
-			ListSorter tagSorter = new ListSorter();
-			ListSorter atrSorter = new ListSorter();
-			lstHandledTags.ListViewItemSorter = tagSorter;
-			lstAttributes.ListViewItemSorter = atrSorter;
+			lstHandledTags.ListViewItemSorter = new ListSorter();
+			lstAttributes.ListViewItemSorter = new ListSorter();
 
 			LoadDataFromConfiguration();
 
@@ -1948,9 +1944,7 @@ namespace RentaZo.DocConverters.XML
 
 		private void btnPopulate_Click(object sender, EventArgs e)
 		{
-			CursorChanger cc = new CursorChanger(Cursors.WaitCursor);
-
-			using (cc)
+			using (new CursorChanger(Cursors.WaitCursor))
 			{
 				// Az aktuális táglista frissítése
 				RefreshConfigTagList();
@@ -2231,12 +2225,12 @@ namespace RentaZo.DocConverters.XML
 			{
 				case SortOrder.Descending:
 					lstHandledTags.Sorting = SortOrder.Ascending;
-					((lstHandledTags.ListViewItemSorter as ListSorter)).SortOrder = SortOrder.Ascending;
+					(lstHandledTags.ListViewItemSorter as ListSorter).SortOrder = SortOrder.Ascending;
 					break;
 				case SortOrder.None:
 				case SortOrder.Ascending:
 					lstHandledTags.Sorting = SortOrder.Descending;
-					((lstHandledTags.ListViewItemSorter as ListSorter)).SortOrder = SortOrder.Descending;
+					(lstHandledTags.ListViewItemSorter as ListSorter).SortOrder = SortOrder.Descending;
 					break;
 			}
 
@@ -2491,9 +2485,7 @@ namespace RentaZo.DocConverters.XML
 				return;
 			}
 
-			CursorChanger cc = new CursorChanger(Cursors.WaitCursor);
-
-			using (cc)
+			using (new CursorChanger(Cursors.WaitCursor))
 			{
 				rtbOccurrence.Text = "";
 
@@ -2712,7 +2704,7 @@ namespace RentaZo.DocConverters.XML
 				bool isInHex = (textUnicode.Text.Trim().Length > 0 && textUnicode.Text.ToUpper().Trim()[0] == 'X');
 
 				if (isInHex )
-					textUnicode.Text = "x" + ToHex((int)textCharacter.Text[0]);
+					textUnicode.Text = "x" + ToHex(textCharacter.Text[0]);
 				else                
 					textUnicode.Text = (int)textCharacter.Text[0] + "";
 			}
@@ -2774,9 +2766,7 @@ namespace RentaZo.DocConverters.XML
 
 		private void btnPopulateCustomEntites_Click(object sender, EventArgs e)
 		{
-			CursorChanger cc = new CursorChanger(Cursors.WaitCursor);
-
-			using (cc)
+			using (new CursorChanger(Cursors.WaitCursor))
 			{
 				// Az aktuális táglista frissítése
 				RefreshEntityList();
@@ -2899,9 +2889,7 @@ namespace RentaZo.DocConverters.XML
 
 		private void tabControl_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			CursorChanger cc = new CursorChanger(Cursors.WaitCursor);
-
-			using (cc)
+			using (new CursorChanger(Cursors.WaitCursor))
 			{
 					if ( tabControl.SelectedIndex == 2 )
 						RefreshConfigTagList();

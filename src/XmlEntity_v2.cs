@@ -91,8 +91,7 @@ namespace RentaZo.DocConverters.XML {
         internal static XmlEntity_v2 Load(XmlTextReader config, XmlFilterConfiguration_v2.XmlConfigVersion detectedversion) {
             if (config.NodeType != XmlNodeType.Element || config.Name != Tag_Entity) return null;
             if (!config.MoveToAttribute(Att_Name)) return null;
-            XmlEntity_v2 xeNew;
-            xeNew = new XmlEntity_v2(config.Value);
+            XmlEntity_v2 xeNew = new XmlEntity_v2(config.Value);
             if (!config.MoveToAttribute(Att_Unicode)) return null;
             xeNew.character = Int32.Parse(config.Value);
             if (!config.MoveToAttribute(Att_Type)) return null;

@@ -1595,15 +1595,13 @@ namespace RentaZo.DocConverters.XML
 			handledEntities.Clear();
 			foreach (XmlEntity_v2 ent in orig.handledEntities)
 			{
-                XmlEntity_v2 tmp = new XmlEntity_v2(ent.Name, ent.Type, ent.Character);
-                handledEntities.Add(tmp);
+                handledEntities.Add(new XmlEntity_v2(ent.Name, ent.Type, ent.Character));
 			}
 
 			handledTags.Clear();
 			foreach (XmlTag_v2 tag in orig.handledTags )
 			{
-                XmlTag_v2 tmp = new XmlTag_v2(tag);
-                handledTags.Add(tmp);
+                handledTags.Add(new XmlTag_v2(tag));
 			}
 
 			importComments =  orig.importComments;
@@ -1622,8 +1620,7 @@ namespace RentaZo.DocConverters.XML
 			sampleFiles.Clear();
 			foreach (SampleFile sf in orig.sampleFiles)
 			{
-				SampleFile sft = new SampleFile(sf.Path, sf.EncodingKey);
-				sampleFiles.Add(sft);
+				sampleFiles.Add(new SampleFile(sf.Path, sf.EncodingKey));
 			}
 
 			supportedEntityGroupes.Clear();
@@ -1646,8 +1643,7 @@ namespace RentaZo.DocConverters.XML
 			if (!(config is XmlFilterConfiguration_v2))
 				return;
 
-			var xcfg = config as XmlFilterConfiguration_v2;
-			CopyData(xcfg, true);
+			CopyData(config as XmlFilterConfiguration_v2, true);
     	}
 
 		public void ClearImportedEntities()

@@ -360,97 +360,97 @@ namespace RentaZo.DocConverters.XML
                 {
                     switch ( (int)entitygroupes[indx] )
                     {
-                        case /* XMLPredefined */ 0 :
+                        case (int)XmlEntityGroupes.XMLPredefined:
                             code = XMLPredefined.getEntity(name);
                             if ( code != -1 )
                                 return code;
                             break;
 
-                        case /* HTMLSymbol */ 1 :
+                        case (int)XmlEntityGroupes.HTMLSymbol:
                             code = RentaZo.DocConverters.XML.EntityGroupes.HTMLSymbol.getEntity(name);
                             if ( code != -1 )
                                 return code;
                             break;
 
-                        case /* HTMLSpecial */ 2 :
+                        case (int)XmlEntityGroupes.HTMLSpecial:
                             code = RentaZo.DocConverters.XML.EntityGroupes.HTMLSpecial.getEntity(name);
                             if ( code != -1 )
                                 return code;
                             break;
 
-                        case /* HTMLLatin1 */ 3 :
+                        case (int)XmlEntityGroupes.HTMLLatin1:
                             code = RentaZo.DocConverters.XML.EntityGroupes.HTMLLatin1.getEntity(name);
                             if ( code != -1 )
                                 return code;
                             break;
 
-                        case /* ISOAMSAArrows */ 4 :
+                        case (int)XmlEntityGroupes.ISOAMSAAddedMathSymbols_Arrows:
                             code = RentaZo.DocConverters.XML.EntityGroupes.ISOAMSAArrows.getEntity(name);
                             if ( code != -1 )
                                 return code;
                             break;
 
-                        case /* ISOAMSBBinaryOperators */ 5 :
+                        case (int)XmlEntityGroupes.ISOAMSBAddedMathSymbols_BinaryOperators:
                             code = RentaZo.DocConverters.XML.EntityGroupes.ISOAMSBBinaryOperators.getEntity(name);
                             if ( code != -1 )
                                 return code;
                             break;
 
-                        case /* ISOAMSCDelimiters */ 6 :
+                        case (int)XmlEntityGroupes.ISOAMSCAddedMathSymbols_Delimiters:
                             code = RentaZo.DocConverters.XML.EntityGroupes.ISOAMSCDelimiters.getEntity(name);
                             if ( code != -1 )
                                 return code;
                             break;
 
-                        case /* ISOAMSNNegatedRelations */ 7 :
+                        case (int)XmlEntityGroupes.ISOAMSNAddedMathSymbols_NegatedRelations:
                             code = RentaZo.DocConverters.XML.EntityGroupes.ISOAMSNNegatedRelations.getEntity(name);
                             if ( code != -1 )
                                 return code;
                             break;
 
-                        case /* ISOAMSOOrdinary */ 8 :
+                        case (int)XmlEntityGroupes.ISOAMSOAddedMathSymbols_Ordinary:
                             code = RentaZo.DocConverters.XML.EntityGroupes.ISOAMSOOrdinary.getEntity(name);
                             if ( code != -1 )
                                 return code;
                             break;
 
-                        case /* ISOAMSRRelations */ 9 :
+                        case (int)XmlEntityGroupes.ISOAMSRAddedMathSymbols_Relations:
                             code = RentaZo.DocConverters.XML.EntityGroupes.ISOAMSRRelations.getEntity(name);
                             if ( code != -1 )
                                 return code;
                             break;
 
-                        case /* ISOTECH */ 10 :
+                        case (int)XmlEntityGroupes.ISOTECHGeneralTechnical:
                             code = RentaZo.DocConverters.XML.EntityGroupes.ISOTECH.getEntity(name);
                             if ( code != -1 )
                                 return code;
                             break;
 
-                        case /* ISOPUB */ 11 :
+                        case (int)XmlEntityGroupes.ISOPUBPublishing:
                             code = RentaZo.DocConverters.XML.EntityGroupes.ISOPUB.getEntity(name);
                             if ( code != -1 )
                                 return code;
                             break;
 
-                        case /* ISODIA */ 12 :
+                        case (int)XmlEntityGroupes.ISODIADiacriticalMarcs:
                             code = RentaZo.DocConverters.XML.EntityGroupes.ISODIA.getEntity(name);
                             if ( code != -1 )
                                 return code;
                             break;
 
-                        case /* ISONUM */ 13 :
+                        case (int)XmlEntityGroupes.ISONUMNumericAndLineDrawing:
                             code = RentaZo.DocConverters.XML.EntityGroupes.ISONUM.getEntity(name);
                             if ( code != -1 )
                                 return code;
                             break;
 
-                        case /* MMLALIAS */ 14 :
+                        case (int)XmlEntityGroupes.MMLALIASMathMLAliases:
                             code = RentaZo.DocConverters.XML.EntityGroupes.MMLALIAS.getEntity(name);
                             if ( code != -1 )
                                 return code;
                             break;
 
-                        case /* MMLEXTRA */ 15 :
+                        case (int)XmlEntityGroupes.MMLEXTRAMathMLAdditions:
                             code = RentaZo.DocConverters.XML.EntityGroupes.MMLEXTRA.getEntity(name);
                             if ( code != -1 )
                                 return code;
@@ -479,97 +479,97 @@ namespace RentaZo.DocConverters.XML
                 {
                     switch ( (int)entitygroupes[i] )
                     {
-                        case /* XMLPredefined */ 0 :
+                        case (int)XmlEntityGroupes.XMLPredefined:
                             entity = XMLPredefined.getEntity(charValue);
                             if ( entity != null )
                                 return entity;
                             break;
 
-                        case /* HTMLSymbol */ 1 :
+                        case (int)XmlEntityGroupes.HTMLSymbol:
                             entity2 = RentaZo.DocConverters.XML.EntityGroupes.HTMLSymbol.getEntity(charValue);
                             if ( entity2 != null )
                                 return entity2;
                             break;
 
-                        case /* HTMLSpecial */ 2 :
+                        case (int)XmlEntityGroupes.HTMLSpecial:
                             entity2 = RentaZo.DocConverters.XML.EntityGroupes.HTMLSpecial.getEntity(charValue);
                             if ( entity2 != null )
                                 return entity2;
                             break;
 
-                        case /* HTMLLatin1 */ 3 :
+                        case (int)XmlEntityGroupes.HTMLLatin1:
                             entity2 = RentaZo.DocConverters.XML.EntityGroupes.HTMLLatin1.getEntity(charValue);
                             if ( entity2 != null )
                                 return entity2;
                             break;
 
-                        case /* ISOAMSAArrows */ 4 :
+                        case (int)XmlEntityGroupes.ISOAMSAAddedMathSymbols_Arrows:
                             entity2 = RentaZo.DocConverters.XML.EntityGroupes.ISOAMSAArrows.getEntity(charValue);
                             if ( entity2 != null )
                                 return entity2;
                             break;
 
-                        case /* ISOAMSBBinaryOperators */ 5 :
+                        case (int)XmlEntityGroupes.ISOAMSBAddedMathSymbols_BinaryOperators:
                             entity2 = RentaZo.DocConverters.XML.EntityGroupes.ISOAMSBBinaryOperators.getEntity(charValue);
                             if ( entity2 != null )
                                 return entity2;
                             break;
 
-                        case /* ISOAMSCDelimiters */ 6 :
+                        case (int)XmlEntityGroupes.ISOAMSCAddedMathSymbols_Delimiters:
                             entity2 = RentaZo.DocConverters.XML.EntityGroupes.ISOAMSCDelimiters.getEntity(charValue);
                             if ( entity2 != null )
                                 return entity2;
                             break;
 
-                        case /* ISOAMSNNegatedRelations */ 7 :
+                        case (int)XmlEntityGroupes.ISOAMSNAddedMathSymbols_NegatedRelations:
                             entity2 =  RentaZo.DocConverters.XML.EntityGroupes.ISOAMSNNegatedRelations.getEntity(charValue);
                             if ( entity2 != null )
                                 return entity2;
                             break;
 
-                        case /* ISOAMSOOrdinary */ 8 :
+                        case (int)XmlEntityGroupes.ISOAMSOAddedMathSymbols_Ordinary:
                             entity2 = RentaZo.DocConverters.XML.EntityGroupes.ISOAMSOOrdinary.getEntity(charValue);
                             if ( entity2 != null )
                                 return entity2;
                             break;
 
-                        case /* ISOAMSRRelations */ 9 :
+                        case (int)XmlEntityGroupes.ISOAMSRAddedMathSymbols_Relations:
                             entity2 = RentaZo.DocConverters.XML.EntityGroupes.ISOAMSRRelations.getEntity(charValue);
                             if ( entity2 != null )
                                 return entity2;
                             break;
 
-                        case /* ISOTECH */ 10 :
+                        case (int)XmlEntityGroupes.ISOTECHGeneralTechnical:
                             entity2 = RentaZo.DocConverters.XML.EntityGroupes.ISOTECH.getEntity(charValue);
                             if ( entity2 != null )
                                 return entity2;
                             break;
 
-                        case /* ISOPUB */ 11 :
+                        case (int)XmlEntityGroupes.ISOPUBPublishing:
                             entity2 = RentaZo.DocConverters.XML.EntityGroupes.ISOPUB.getEntity(charValue);
                             if ( entity2 != null )
                                 return entity2;
                             break;
 
-                        case /* ISODIA */ 12 :
+                        case (int)XmlEntityGroupes.ISODIADiacriticalMarcs:
                             entity2 = RentaZo.DocConverters.XML.EntityGroupes.ISODIA.getEntity(charValue);
                             if ( entity2 != null )
                                 return entity2;
                             break;
 
-                        case /* ISONUM */ 13 :
+                        case (int)XmlEntityGroupes.ISONUMNumericAndLineDrawing:
                             entity2 = RentaZo.DocConverters.XML.EntityGroupes.ISONUM.getEntity(charValue);
                             if ( entity2 != null )
                                 return entity2;
                             break;
 
-                        case /* MMLALIAS */ 14 :
+                        case (int)XmlEntityGroupes.MMLALIASMathMLAliases:
                             entity2 = RentaZo.DocConverters.XML.EntityGroupes.MMLALIAS.getEntity(charValue);
                             if ( entity2 != null )
                                 return entity2;
                             break;
 
-                        case /* MMLEXTRA */ 15 :
+                        case (int)XmlEntityGroupes.MMLEXTRAMathMLAdditions:
                             entity2 = RentaZo.DocConverters.XML.EntityGroupes.MMLEXTRA.getEntity(charValue);
                             if ( entity2 != null )
                                 return entity2;
@@ -599,97 +599,97 @@ namespace RentaZo.DocConverters.XML
 		    {
 		        switch ( (int)entitygroupes[i] )
 		        {
-		            case /* XMLPredefined */ 0 : 
+		            case (int)XmlEntityGroupes.XMLPredefined:
 		                {
 		                    if ( XMLPredefined.getEntity(charValue) != null )
 		                        counter++;
 		                    break;
 		                }
-		            case /* HTMLSymbol.Entities */ 1 : 
+		            case (int)XmlEntityGroupes.HTMLSymbol:
 		                {
 		                    if ( RentaZo.DocConverters.XML.EntityGroupes.HTMLSymbol.getEntity(charValue) != null )
 		                        counter++;
 		                    break;
 		                }
-		            case /* HTMLSpecial.Entities */ 2 : 
+		            case (int)XmlEntityGroupes.HTMLSpecial:
 		                {
 		                    if ( RentaZo.DocConverters.XML.EntityGroupes.HTMLSpecial.getEntity(charValue) != null )
 		                        counter++;
 		                    break;
 		                }
-		            case /* HTMLLatin1.Entities */ 3 : 
+		            case (int)XmlEntityGroupes.HTMLLatin1:
 		                {
 		                    if ( RentaZo.DocConverters.XML.EntityGroupes.HTMLLatin1.getEntity(charValue) != null )
 		                        counter++;
 		                    break;
 		                }
-		            case /* ISOAMSAArrows.Entities */ 4 : 
+		            case (int)XmlEntityGroupes.ISOAMSAAddedMathSymbols_Arrows:
 		                {
 		                    if ( RentaZo.DocConverters.XML.EntityGroupes.ISOAMSAArrows.getEntity(charValue) != null )
 		                        counter++;
 		                    break;
 		                }
-		            case /* ISOAMSBBinaryOperators.Entities */ 5 : 
+		            case (int)XmlEntityGroupes.ISOAMSBAddedMathSymbols_BinaryOperators:
 		                {
 		                    if ( RentaZo.DocConverters.XML.EntityGroupes.ISOAMSBBinaryOperators.getEntity(charValue) != null )
 		                        counter++;
 		                    break;
 		                }
-		            case /* ISOAMSCDelimiters.Entities */ 6 : 
+		            case (int)XmlEntityGroupes.ISOAMSCAddedMathSymbols_Delimiters:
 		                {
 		                    if ( RentaZo.DocConverters.XML.EntityGroupes.ISOAMSCDelimiters.getEntity(charValue) != null )
 		                        counter++;
 		                    break;
 		                }
-		            case /* ISOAMSNNegatedRelations.Entities */ 7 : 
+		            case (int)XmlEntityGroupes.ISOAMSNAddedMathSymbols_NegatedRelations:
 		                {
 		                    if ( RentaZo.DocConverters.XML.EntityGroupes.ISOAMSNNegatedRelations.getEntity(charValue) != null )
 		                        counter++;
 		                    break;
 		                }
-		            case /* ISOAMSOOrdinary.Entities */ 8 : 
+		            case (int)XmlEntityGroupes.ISOAMSOAddedMathSymbols_Ordinary:
 		                {
 		                    if ( RentaZo.DocConverters.XML.EntityGroupes.ISOAMSOOrdinary.getEntity(charValue) != null )
 		                        counter++;
 		                    break;
 		                }
-		            case /* ISOAMSRRelations.Entities */ 9 : 
+		            case (int)XmlEntityGroupes.ISOAMSRAddedMathSymbols_Relations:
 		                {
 		                    if ( RentaZo.DocConverters.XML.EntityGroupes.ISOAMSRRelations.getEntity(charValue) != null )
 		                        counter++;
 		                    break;
 		                }
-		            case /* ISOTECH.Entities */ 10 : 
+		            case (int)XmlEntityGroupes.ISOTECHGeneralTechnical:
 		                {
 		                    if ( RentaZo.DocConverters.XML.EntityGroupes.ISOTECH.getEntity(charValue) != null )
 		                        counter++;
 		                    break;
 		                }
-		            case /* ISOPUB.Entities */ 11 : 
+		            case (int)XmlEntityGroupes.ISOPUBPublishing:
 		                {
 		                    if ( RentaZo.DocConverters.XML.EntityGroupes.ISOPUB.getEntity(charValue) != null )
 		                        counter++;
 		                    break;
 		                }
-		            case /* ISODIA.Entities */ 12 : 
+		            case (int)XmlEntityGroupes.ISODIADiacriticalMarcs:
 		                {
 		                    if ( RentaZo.DocConverters.XML.EntityGroupes.ISODIA.getEntity(charValue) != null )
 		                        counter++;
 		                    break;
 		                }
-		            case /* ISONUM.Entities */ 13 : 
+		            case (int)XmlEntityGroupes.ISONUMNumericAndLineDrawing:
 		                {
 		                    if ( RentaZo.DocConverters.XML.EntityGroupes.ISONUM.getEntity(charValue) != null )
 		                        counter++;
 		                    break;
 		                }
-		            case /* MMLALIAS.Entities */ 14 : 
+		            case (int)XmlEntityGroupes.MMLALIASMathMLAliases:
 		                {
 		                    if ( RentaZo.DocConverters.XML.EntityGroupes.MMLALIAS.getEntity(charValue) != null )
 		                        counter++;
 		                    break;
 		                }
-		            case /* MMLEXTRA.Entities */ 15 : 
+		            case (int)XmlEntityGroupes.MMLEXTRAMathMLAdditions:
 		                {
 		                    if ( RentaZo.DocConverters.XML.EntityGroupes.MMLEXTRA.getEntity(charValue) != null )
 		                        counter++;

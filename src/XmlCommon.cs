@@ -111,8 +111,8 @@ namespace RentaZo.DocConverters.XML
             sb.Replace("<", "&lt;");
             // Line feed and carriage return become character references so that XML
             // attribute-value normalization does not turn them into spaces.
-            sb.Replace(((char)10).ToString(), "&#xa;");
-            sb.Replace(((char)13).ToString(), "&#xd;");
+            sb.Replace("\n", "&#xa;");
+            sb.Replace("\r", "&#xd;");
         }
 
         /// <summary>

@@ -1716,7 +1716,7 @@ namespace RentaZo.DocConverters.XML
 			cbImportComments.Checked = config.ImportComments;
 			cbDetectEncoding.Checked = config.DetectEncoding;
 			comboInputEncoding.SelectedIndex = codePageKeys.IndexOf(config.InputEncodingKey.ToString());
-			comboOutputEncoding.SelectedIndex = config.OutputEncodingKey == -1 ? 0 : codePageKeys.IndexOf(config.OutputEncodingKey.ToString()) + 1;
+			comboOutputEncoding.SelectedIndex = config.OutputEncodingKey == XmlFilterConfiguration_v2.SameAsOriginalEncodingKey ? 0 : codePageKeys.IndexOf(config.OutputEncodingKey.ToString()) + 1;
 			cbDefNormalizeWS.Checked = config.NormalizeWhiteSpaceByDef;
 			cbObserveXmlSpace.Checked = config.ObserveSpaceAttribute;
 			cbRestoreCustomEntities.Checked = config.RestoreCustomEntities;
@@ -1931,7 +1931,7 @@ namespace RentaZo.DocConverters.XML
 		private void comboOutputEncoding_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			if ( comboOutputEncoding.SelectedIndex <= 0 )
-				config.OutputEncodingKey = -1;
+				config.OutputEncodingKey = XmlFilterConfiguration_v2.SameAsOriginalEncodingKey;
 			else
 				config.OutputEncodingKey = int.Parse(codePageKeys[comboOutputEncoding.SelectedIndex - 1]);
 		}
@@ -2241,7 +2241,7 @@ namespace RentaZo.DocConverters.XML
 
 		private void txtTag_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			if (e.KeyChar == 13 && btnAddTag.Enabled) {
+			if (e.KeyChar == '\r' && btnAddTag.Enabled) {
 				e.Handled = true;
 				btnAddTag_Click(null, null);
 			}
@@ -2351,7 +2351,7 @@ namespace RentaZo.DocConverters.XML
 
 		private void txtAttr_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			if (e.KeyChar == 13 && btnAddAttr.Enabled) {
+			if (e.KeyChar == '\r' && btnAddAttr.Enabled) {
 				e.Handled = true;
 				btnAddAttr_Click(null, null);
 			}
@@ -2658,11 +2658,11 @@ namespace RentaZo.DocConverters.XML
 							value *= 16;
 							if (Char.IsDigit(text[i]))
 							{
-								value += text[i] - 48;
+								value += text[i] - '0';
 							}
 							else
 							{
-								value += 10 + (Char.ToUpper(text[i]) - 65);
+								value += 10 + (Char.ToUpper(text[i]) - 'A');
 							}
 						}
 						else
@@ -2679,7 +2679,7 @@ namespace RentaZo.DocConverters.XML
 					for (int i = 0; i<text.Length; i++)
 					{
 						if (Char.IsDigit(text[i]))
-							value = value*10 + (text[i]-48);
+							value = value*10 + (text[i]-'0');
 						else
 						{
 							MessageBox.Show(this, RentaZoResourceManager.Instance.GetString(Assembly.GetExecutingAssembly(), "XmlFormatConfiguratorForm.InvalidCodeFormat"), AppDefines.AppName, MessageBoxButtons.OK , MessageBoxIcon.Error);

@@ -2070,7 +2070,7 @@ namespace RentaZo.DocConverters.XML
 				et.IsContextID = false;
 				et.NonTranslated = false;
 				et.WSHandling = WSHandlingType.Inherit;
-				et.AddAttribute(new XmlAttribute_v2("val"));
+				et.AddAttribute(new XmlAttribute_v2(EntityAttributeName));
 				tags.Add(et);
 
 				et = new XmlTag_v2(InlineNonTransTagName);
@@ -2078,7 +2078,7 @@ namespace RentaZo.DocConverters.XML
 				et.IsContextID = false;
 				et.NonTranslated = false;
 				et.WSHandling = WSHandlingType.Inherit;
-				et.AddAttribute(new XmlAttribute_v2("val"));
+				et.AddAttribute(new XmlAttribute_v2(InlineNonTransAttributeName));
 				tags.Add(et);
 
 				return tags;

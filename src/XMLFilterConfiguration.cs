@@ -268,16 +268,7 @@ namespace RentaZo.DocConverters.XML
 
 		private void mxfPathSelected(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			System.Xml.Serialization.XmlSerializer s = new System.Xml.Serialization.XmlSerializer(typeof(XMLFilterConfiguration));
-			System.IO.TextWriter w = new System.IO.StreamWriter(((System.Windows.Forms.SaveFileDialog)sender).FileName);
-			try
-			{
-				s.Serialize(w, this);
-			}
-			finally
-			{
-				w.Close();
-			}
+			writeXml(((System.Windows.Forms.SaveFileDialog)sender).FileName);
 		}
 		
 		public void writeXml(string filename)
